@@ -1,0 +1,22 @@
+#region Using Statements
+
+
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Content;
+
+#endregion
+
+namespace GameLoader 
+{
+	public class LanguageLoaderReader : ContentTypeReader<LanguageLoader>
+    {        
+        protected override LanguageLoader Read(ContentReader input, LanguageLoader existingInstance)
+        {
+            LanguageLoader languageLoader = new LanguageLoader();
+            languageLoader.Id = input.ReadString();
+            languageLoader.Text = input.ReadString();            
+            return languageLoader;
+        }
+
+    }
+}

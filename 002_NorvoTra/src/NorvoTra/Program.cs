@@ -1,0 +1,23 @@
+using System;
+
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+
+namespace NorvoTra {
+    static class Program {
+        /// <summary>
+        /// The main entry point for the application.
+        /// </summary>
+        static void Main(string[] args) {
+            using (GameStart game = new GameStart()) {
+                GraphicsDeviceCapabilities capabilities;
+                foreach (GraphicsAdapter adapter in GraphicsAdapter.Adapters) {
+                    capabilities = adapter.GetCapabilities(DeviceType.Hardware);
+                    if (capabilities.MaxPixelShaderProfile < ShaderProfile.PS_2_0)
+                        throw new Exception("Your video card needs to be able to support Pixel Shader 2.0 and above");
+                }
+                game.Run();
+            }
+        }
+    }
+}
