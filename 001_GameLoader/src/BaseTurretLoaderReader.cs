@@ -22,4 +22,26 @@ namespace GameLoader
         }
 
     }
+
+    public class BaseTurretLoader
+    {
+        private Vector2 position;
+        private string type;
+        private string condition;
+        public Vector2 Position
+        {
+            get { return position; }
+            set { position = value; }
+        }
+        public string Type
+        {
+            get { return type; }
+            set { type = value; }
+        }
+        public string Condition
+        {
+            get { return condition; }
+            set { condition = value; }
+        }
+    }
 }

@@ -21,4 +21,26 @@ namespace GameLoader
         }
 
     }
+
+    public class CelestialBodiesLoader
+    {
+        private string path;
+        private Vector2 position;
+        private string type;
+        public string Path
+        {
+            get { return path; }
+            set { path = value; }
+        }
+        public Vector2 Position
+        {
+            get { return position; }
+            set { position = value; }
+        }
+        public string Type
+        {
+            get { return type; }
+            set { type = value; }
+        }
+    }
 }

@@ -19,4 +19,20 @@ namespace GameLoader
         }
 
     }
+
+    public class LanguageLoader
+    {
+        private string id;
+        private string text;
+        public string Id
+        {
+            get { return id; }
+            set { id = value; }
+        }
+        public string Text
+        {
+            get { return text; }
+            set { text = value; }
+        }
+    }
 }

@@ -129,7 +129,7 @@ namespace GameStateManagement
             // toward black rather than turning see-through; at 128 it draws at half brightness.
             byte fade = TransitionAlpha;
 
-            spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend);
 
             spriteBatch.Draw(backgroundTexture, fullscreen,
                              new Color(fade, fade, fade));
@@ -155,10 +155,10 @@ namespace GameStateManagement
             Viewport viewport = ScreenManager.GraphicsDevice.Viewport;
             Rectangle fullscreen = new Rectangle(0, 0, viewport.Width, viewport.Height);
 
-            spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend);
 
             spriteBatch.Draw(backgroundTexture, fullscreen,
-                             new Color(255, 255, 255, transitionAlpha));
+                             new Color(255, 255, 255, (int)transitionAlpha));
 
             if (isPachinko)
             {

@@ -145,7 +145,7 @@ namespace GameStateManagement
             
 
             Color backgroundColor = new Color(255, 255, 255,
-                                                          TransitionAlpha);
+                                                          (int)TransitionAlpha);
  
             
             // The background includes a border somewhat larger than the text itself.

@@ -136,7 +136,7 @@ namespace GameStateManagement
                                                           (int)messageSize.Y + 32);
 
             // Fade the popup alpha during transitions.
-            Color color = new Color(255, 255, 255, TransitionAlpha);
+            Color color = new Color(255, 255, 255, (int)TransitionAlpha);
 
             spriteBatch.Begin();
 

@@ -82,7 +82,7 @@ namespace GameStateManagement
             menuPosition.Y = 600;
 
             // Fade the popup alpha during transitions.
-            Color color = new Color(255, 255, 255, TransitionAlpha);
+            Color color = new Color(255, 255, 255, (int)TransitionAlpha);
 
             spriteBatch.Begin();
             // Drawn at the top-left corner at its own size and faded with the screen's transition

@@ -185,7 +185,7 @@ namespace GameStateManagement
             //set score text
             titlePosition = new Vector2(ResolutionManager.Instance.ScreenWidth / 2, 150);
             titleOrigin = Vector2.Zero;
-            titleColor = new Color(255, 255, 255, TransitionAlpha);
+            titleColor = new Color(255, 255, 255, (int)TransitionAlpha);
             titlePosition.Y -= transitionOffset * 100;
             Vector2 titlePosition2 = titlePosition;
             titlePosition2.X -= size.X / 2;

@@ -3,7 +3,6 @@ using NorvoTra.Game;
 using NorvoTra.System;
 using Microsoft.Xna.Framework.Graphics;
 using System;
-using Common;
 
 namespace GameStateManagement
 {

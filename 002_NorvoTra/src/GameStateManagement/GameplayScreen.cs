@@ -17,7 +17,6 @@ using Microsoft.Xna.Framework.Input;
 using FarseerGames.FarseerPhysics;
 
 using NorvoTra.Game;
-using NorvoTra.Infrastructure.Helpers;
 
 using NorvoTra.System;
 
@@ -278,7 +277,7 @@ namespace GameStateManagement
             // Immediate sort mode draws in call order, so the order of calls sets the layering.
             // SaveState restores device state when the batch ends. The far layer uses
             // MoreDelayedTransform, a different camera transform from the world pass.
-            spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Immediate, SaveStateMode.SaveState, camera.MoreDelayedTransform);
+            spriteBatch.Begin(SpriteSortMode.Immediate, BlendState.AlphaBlend, null, null, null, null, camera.MoreDelayedTransform);
             gameLevel.DrawMainBG(spriteBatch);
 
             gameCelestialBodyManager.DrawBGCelestialBodies(spriteBatch);
@@ -290,7 +289,7 @@ namespace GameStateManagement
 
             // The interactive celestial bodies use the same camera Transform as the world objects,
             // drawn additively.
-            spriteBatch.Begin(SpriteBlendMode.Additive, SpriteSortMode.Immediate, SaveStateMode.SaveState, camera.Transform);
+            spriteBatch.Begin(SpriteSortMode.Immediate, BlendState.Additive, null, null, null, null, camera.Transform);
 
             gameCelestialBodyManager.DrawInteractiveCelestialBodies(spriteBatch);
 
@@ -298,14 +297,14 @@ namespace GameStateManagement
             #endregion
             #region near BG
             // The upper background layer uses DelayedTransform, a third camera transform.
-            spriteBatch.Begin(SpriteBlendMode.Additive, SpriteSortMode.Immediate, SaveStateMode.SaveState, camera.DelayedTransform);
+            spriteBatch.Begin(SpriteSortMode.Immediate, BlendState.Additive, null, null, null, null, camera.DelayedTransform);
             gameLevel.DrawUpperBG(spriteBatch);
            
             spriteBatch.End();
             #endregion
             // World objects are alpha-blended in this order, so debris is drawn over the player
             // and the player over turrets, the base and enemies.
-            spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Immediate, SaveStateMode.SaveState, camera.Transform);
+            spriteBatch.Begin(SpriteSortMode.Immediate, BlendState.AlphaBlend, null, null, null, null, camera.Transform);
 
 
             gameLevel.DrawBorder(spriteBatch);
@@ -318,7 +317,7 @@ namespace GameStateManagement
             spriteBatch.End();
             
             // Additive blend
-            spriteBatch.Begin(SpriteBlendMode.Additive, SpriteSortMode.Immediate, SaveStateMode.SaveState, camera.Transform);
+            spriteBatch.Begin(SpriteSortMode.Immediate, BlendState.Additive, null, null, null, null, camera.Transform);
             // Projectiles, glows and particles are drawn additively after the solid objects, so
             // they brighten what lies under them.
             projectileManager.Draw(spriteBatch);
@@ -333,7 +332,7 @@ namespace GameStateManagement
             
             // Without a camera transform this pass is in screen space, so the HUD and text stay
             // fixed while the world scrolls.
-            spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend);
             hudManager.Draw(spriteBatch);
 
             fontManager.Draw(spriteBatch);

@@ -104,7 +104,7 @@ namespace GameStateManagement
             Vector2 titlePosition = new Vector2(ResolutionManager.Instance.ScreenWidth / 2, 50);
 
             Vector2 titleOrigin = Vector2.Zero;
-            Color titleColor = new Color(255, 255, 255, TransitionAlpha);
+            Color titleColor = new Color(255, 255, 255, (int)TransitionAlpha);
 
             // The title is centered by moving its left edge back by half its measured width. For
             // example, a 400-pixel-wide message on a 1280-wide screen starts at x = 640 - 200 =
@@ -117,7 +117,7 @@ namespace GameStateManagement
 
             position.Y = 500;
 
-            Color color = new Color(255, 255, 255, TransitionAlpha);
+            Color color = new Color(255, 255, 255, (int)TransitionAlpha);
 
             spriteBatch.Begin();
 
@@ -129,7 +129,7 @@ namespace GameStateManagement
 
             pos2.X -= 30;
 
-            color = new Color(255, 255, 255, TransitionAlpha);
+            color = new Color(255, 255, 255, (int)TransitionAlpha);
 
 
             string score;

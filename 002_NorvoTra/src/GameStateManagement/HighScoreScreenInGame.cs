@@ -112,7 +112,7 @@ namespace GameStateManagement
 
             Vector2 bigFontPosition = Vector2.Zero;
 
-            Color MenuTextColor = new Color(255, 255, 255, TransitionAlpha);
+            Color MenuTextColor = new Color(255, 255, 255, (int)TransitionAlpha);
 
             bigFontPosition.X = bigFont.MeasureString(message).X / 2;
             position.X = position.X - bigFontPosition.X;
@@ -121,7 +121,7 @@ namespace GameStateManagement
             position.Y = position.Y - transitionOffset * 100;
             menuPosition.Y = 500;
 
-            Color textColor = new Color(255, 255, 255, TransitionAlpha);
+            Color textColor = new Color(255, 255, 255, (int)TransitionAlpha);
 
             ScreenManager.FadeBackBufferToBlack(TransitionAlpha * 2 / 3);
 
@@ -138,14 +138,14 @@ namespace GameStateManagement
             {
                 if (place - 1 == i)
                 {
-                    textColor = new Color(10, 255, 10, TransitionAlpha);
+                    textColor = new Color(10, 255, 10, (int)TransitionAlpha);
                     textInputEntry.Draw(spriteBatch, bigFont, highScoreInitalsPosition, textColor);
 
 
                 }
                 else
                 {
-                    textColor = new Color(255, 255, 255, TransitionAlpha);
+                    textColor = new Color(255, 255, 255, (int)TransitionAlpha);
                     string temp = highScoreList[i].Name + " " + highScoreList[i].Score;
                     DrawText(bigFont, temp, highScoreInitalsPosition, textColor);
                   

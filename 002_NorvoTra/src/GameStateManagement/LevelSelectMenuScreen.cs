@@ -209,7 +209,7 @@ namespace GameStateManagement
                     titlePosition = new Vector2(500,250);
 
                     titleOrigin = Vector2.Zero;
-                    titleColor = new Color(255, 255, 255, TransitionAlpha);
+                    titleColor = new Color(255, 255, 255, (int)TransitionAlpha);
                     titlePosition.Y -= transitionOffset * 100;
                     DrawText(bigFont, menuEntries[selectedEntry].Text, titlePosition, titleColor, 0, titleOrigin, titleScale);
                     

@@ -11,6 +11,7 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using NorvoTra.System;
+using NorvoTra.Game;
 #endregion
 
 namespace GameStateManagement
@@ -192,7 +193,7 @@ float scale, SpriteBatch spriteBatch)
         {
             // The shadow pass draws the same text 2 px right and down in black, faded with
             // TransitionAlpha. It is drawn before the coloured text so it stays behind it.
-            spriteBatch.DrawString(fontType, text, new Vector2(position.X + 2f, position.Y + 2f), new Color(0, 0, 0, TransitionAlpha),
+            spriteBatch.DrawString(fontType, text, new Vector2(position.X + 2f, position.Y + 2f), new Color(0, 0, 0, (int)TransitionAlpha),
                 rotation,
                 origin,
                 scale, SpriteEffects.None, 0f);

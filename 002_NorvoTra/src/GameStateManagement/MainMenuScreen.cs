@@ -4,9 +4,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using NorvoTra.System;
 using NorvoTra.Game;
-using NorvoTra.Framework.Screens;
-using NorvoTra.Achievements;
-using NorvoTra.Score;
 using Microsoft.Xna.Framework.Graphics;
 
 #endregion

@@ -268,13 +268,13 @@ namespace GameStateManagement
         /// <param name="origin">The center of the string</param>
         /// <param name="scale">The scale of the font</param>
         //*****************************************************************************************
-        protected void DrawText(SpriteFont fontType, string text, Vector2 position, Color color, float rotation, Vector2 origin, float scale)
+        protected void DrawText(SpriteFont fontType, string text, Vector2 position, Color color, float rotation = 0, Vector2 origin = default(Vector2), float scale = 1)
         {
             // The black shadow goes first, 2 pixels down and right, so the coloured text is drawn
             // over it. The shadow's alpha follows TransitionAlpha, so it fades in and out with the
             // screen.
             spriteBatch.DrawString(fontType, text, new Vector2(position.X + 2, position.Y + 2),
-                        new Color(0, 0, 0, TransitionAlpha), rotation, origin, scale, SpriteEffects.None, 0);
+                        new Color(0, 0, 0, (int)TransitionAlpha), rotation, origin, scale, SpriteEffects.None, 0);
             spriteBatch.DrawString(fontType, text, position, color, rotation, origin, scale, SpriteEffects.None, 0);
         }
 
@@ -295,7 +295,7 @@ namespace GameStateManagement
         {
             // Works the same way as the overload above but uses the regular font.
             spriteBatch.DrawString(font, text, new Vector2(position.X + 2, position.Y + 2),
-                        new Color(0, 0, 0, TransitionAlpha), rotation, origin, scale, SpriteEffects.None, 0);
+                        new Color(0, 0, 0, (int)TransitionAlpha), rotation, origin, scale, SpriteEffects.None, 0);
             spriteBatch.DrawString(font, text, position, color, rotation, origin, scale, SpriteEffects.None, 0);
         }
         #endregion
@@ -375,7 +375,7 @@ namespace GameStateManagement
             titlePosition = new Vector2(ResolutionManager.Instance.ScreenWidth / 2 - titleSize.X / 2, 50);
             // The title colour is kept in a field so derived screens can draw extra text in the
             // same fading white.
-            titleColor = new Color(255, 255, 255, TransitionAlpha);
+            titleColor = new Color(255, 255, 255, (int)TransitionAlpha);
             titlePosition.Y -= transitionOffset * 100;
             // Draws the title with the large font and its shadow, inside the same Begin/End as the
             // entries.

@@ -370,7 +370,7 @@ namespace GameStateManagement
             // frame unchanged, and 255 blacks it out fully.
             spriteBatch.Draw(blankTexture,
                              new Rectangle(0, 0, viewport.Width, viewport.Height),
-                             new Color(0, 0, 0, (byte)alpha));
+                             new Color(0, 0, 0, alpha));
 
             spriteBatch.End();
         }

@@ -7,7 +7,6 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Audio;
 using NorvoTra.Game;
 using NorvoTra.System;
-using ContentLoader;
 using GameLoader;
 using System.Collections.Generic;
 
@@ -58,7 +57,7 @@ namespace GameStateManagement
         {
             this.level = level;
 
-            if (GameInputManager.Instance.InputType == ControlType.KeyboardMouse)
+            if (GameInputManager.Instance.InputType == InputType.Keyboard)
             {
                 Reticule.Instance.IsVisible = true;
             }
@@ -95,7 +94,7 @@ namespace GameStateManagement
         {
             base.Update(gameTime, otherScreenHasFocus, coveredByOtherScreen);
 
-            if (GameInputManager.Instance.InputType == ControlType.KeyboardMouse && !playerAcceptedMission)
+            if (GameInputManager.Instance.InputType == InputType.Keyboard && !playerAcceptedMission)
             {
                 Reticule.Instance.IsVisible = true;
             }
@@ -129,7 +128,7 @@ namespace GameStateManagement
 
             // create a text vector to hold the position of our first font, then set the color and origin for the menu
             Vector2 textPos = position;
-            titleColor = new Color(255, 255, 255, TransitionAlpha);
+            titleColor = new Color(255, 255, 255, (int)TransitionAlpha);
             titleOrigin = Vector2.Zero;
 
             // make our menu text positions look good

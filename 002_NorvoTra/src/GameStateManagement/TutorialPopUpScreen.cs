@@ -116,7 +116,7 @@ namespace GameStateManagement
 
             Vector2 instructionsPosition = new Vector2(ResolutionManager.Instance.ScreenWidth / 2, ResolutionManager.Instance.ScreenHeight / 2);
             Vector2 pos2 = instructionsPosition;
-            Color color = new Color(255, 255, 255, TransitionAlpha);
+            Color color = new Color(255, 255, 255, (int)TransitionAlpha);
 
 
             spriteBatch.Begin();

@@ -6,7 +6,6 @@ using Microsoft.Xna.Framework.Graphics;
 using NorvoTra.Game;
 using NorvoTra.System;
 
-namespace NorvoTra {
 	namespace GameStateManagement {
 		/// <summary>
 		/// The briefing menu shows a level's details and lets the player accept or decline it
@@ -102,7 +101,7 @@ namespace NorvoTra {
 				position = new Vector2(350, ResolutionManager.Instance.ScreenHeight / 5);
 
 				// Fade the popup alpha during transitions.
-				titleColor = new Color(255, 255, 255, TransitionAlpha);
+				titleColor = new Color(255, 255, 255, (int)TransitionAlpha);
 				titleOrigin = Vector2.Zero;
 
 				spriteBatch.Begin();
@@ -212,4 +211,3 @@ namespace NorvoTra {
 			#endregion
 		}
 	}
-}

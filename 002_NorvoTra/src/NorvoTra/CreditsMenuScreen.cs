@@ -3,7 +3,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using NorvoTra.System;
 
-namespace NorvoTra {
 	namespace GameStateManagement {
 		/// <summary>
 		/// The credits screen displays credits for the game.  
@@ -61,4 +60,3 @@ namespace NorvoTra {
 			BackgroundScreen bg = new BackgroundScreen("Menu/background3", false);
 		}
 	}
-}

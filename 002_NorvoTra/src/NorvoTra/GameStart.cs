@@ -3,7 +3,7 @@ using Microsoft.Xna.Framework.Graphics;
 
 using NorvoTra.Game;
 using NorvoTra.System;
-using NorvoTra.GameStateManagement;
+using GameStateManagement;
 
 namespace NorvoTra {
     /// <summary>

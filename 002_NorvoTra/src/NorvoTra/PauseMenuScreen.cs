@@ -5,7 +5,6 @@ using Microsoft.Xna.Framework.Graphics;
 using NorvoTra.System;
 using NorvoTra.Game;
 
-namespace NorvoTra {
 	namespace GameStateManagement {
 		/// <summary>
 		/// The pause menu comes up over the top of the game,
@@ -158,4 +157,3 @@ namespace NorvoTra {
 			#endregion
 		}
 	}
-}

@@ -10,10 +10,8 @@ namespace NorvoTra {
         /// </summary>
         static void Main(string[] args) {
             using (GameStart game = new GameStart()) {
-                GraphicsDeviceCapabilities capabilities;
                 foreach (GraphicsAdapter adapter in GraphicsAdapter.Adapters) {
-                    capabilities = adapter.GetCapabilities(DeviceType.Hardware);
-                    if (capabilities.MaxPixelShaderProfile < ShaderProfile.PS_2_0)
+                    if (!adapter.IsProfileSupported(GraphicsProfile.Reach))
                         throw new Exception("Your video card needs to be able to support Pixel Shader 2.0 and above");
                 }
                 game.Run();

@@ -8,7 +8,6 @@ using NorvoTra.System;
 using NorvoTra.Game;
 using System;
 
-namespace NorvoTra {
 	namespace GameStateManagement {
 		public class SplashScreen : MenuScreen {
 			public override void UnloadContent() {
@@ -87,7 +86,7 @@ namespace NorvoTra {
 
 			public override void Draw(GameTime gameTime) {
 				base.Draw(gameTime);
-				Color displayColor = new Color(255, 255, 255, TransitionAlpha);
+				Color displayColor = new Color(255, 255, 255, (int)TransitionAlpha);
 				spriteBatch.Begin();
 				
 				if (displayCreatedBy)
@@ -107,4 +106,3 @@ namespace NorvoTra {
 			}
 		}
 	}
-}

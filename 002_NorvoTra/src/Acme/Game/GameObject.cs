@@ -10,7 +10,7 @@ using FarseerGames.FarseerPhysics;
 using FarseerGames.FarseerPhysics.Factories;
  
 
-namespace Acme.Game
+namespace NorvoTra.Game
 {
     public abstract class GameObject
     {

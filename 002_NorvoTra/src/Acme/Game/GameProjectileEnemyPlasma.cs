@@ -7,9 +7,9 @@ using FarseerGames.FarseerPhysics.Dynamics;
 using FarseerGames.FarseerPhysics.Collisions;
 using FarseerGames.FarseerPhysics;
 using FarseerGames.FarseerPhysics.Factories;
-using Acme.System;
+using NorvoTra.System;
 
-namespace Acme.Game
+namespace NorvoTra.Game
 {
     internal class GameProjectileEnemyPlasma : GameProjectileObjectEnemy
     {
@@ -31,9 +31,9 @@ namespace Acme.Game
 
         public override void Explode()
         {            
-            ParticleManager.Instance.AddParticleExplosion(body.Position, ExplosionType.Missile, 400, new Color(textureColor.R, textureColor.G, textureColor.B, 150), true);
-            ParticleManager.Instance.AddParticleExplosion(body.Position, ExplosionType.Sphere, 600, new Color(textureColor.R, textureColor.G, textureColor.B, 150), true);
-            ParticleManager.Instance.AddParticleExplosion(body.Position, ExplosionType.Ring, 1000, new Color(textureColor.R, textureColor.G, textureColor.B, 150), true);
+            ParticleManager.Instance.AddParticleExplosion(body.Position, ExplosionType.Missile, 400, new Color(textureColor.R, textureColor.G, textureColor.B, (byte)150), true);
+            ParticleManager.Instance.AddParticleExplosion(body.Position, ExplosionType.Sphere, 600, new Color(textureColor.R, textureColor.G, textureColor.B, (byte)150), true);
+            ParticleManager.Instance.AddParticleExplosion(body.Position, ExplosionType.Ring, 1000, new Color(textureColor.R, textureColor.G, textureColor.B, (byte)150), true);
 
             base.Explode();
         }

@@ -8,10 +8,10 @@ using FarseerGames.FarseerPhysics.Dynamics;
 using FarseerGames.FarseerPhysics.Collisions;
 using FarseerGames.FarseerPhysics;
 using FarseerGames.FarseerPhysics.Factories;
-using Acme.System;
+using NorvoTra.System;
 
 
-namespace Acme.Game
+namespace NorvoTra.Game
 {
     internal class GameProjectileMine : GameProjectileObjectPlayer
     {

@@ -12,8 +12,6 @@ using FarseerGames.FarseerPhysics;
 using FarseerGames.FarseerPhysics.Collisions;
 using FarseerGames.FarseerPhysics.Dynamics;
 using NorvoTra.System;
-using NorvoTra.MapSystem;
-using NorvoTra.Game.Managers;
 using NorvoTra.Game;
 
 namespace NorvoTra.Game

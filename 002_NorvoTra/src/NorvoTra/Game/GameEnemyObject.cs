@@ -6,7 +6,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using NorvoTra.System;
-using Common;
 
 namespace NorvoTra.Game
 {

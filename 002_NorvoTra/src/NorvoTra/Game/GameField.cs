@@ -147,7 +147,7 @@ namespace NorvoTra.Game
             {
                 direction *= force;
             }
-            else if (fieldType == FieldType.Repulsar)
+            else if (fieldType == FieldType.Attraction)
             {
                 direction *= -force;
             }

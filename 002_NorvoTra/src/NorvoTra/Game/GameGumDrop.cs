@@ -412,7 +412,7 @@ namespace NorvoTra.Game
 
 
 
-                if (beam.Beam == BeamType.BaseTractorBeam)
+                if (beam.Beam == BeamType.BaseDebrisCollector)
                 {
                     return false;
                 }

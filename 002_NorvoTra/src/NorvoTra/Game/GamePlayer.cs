@@ -789,7 +789,7 @@ namespace NorvoTra.Game
 
                 if (Active == true && playerHasControl == true && enableControls == true)
                 {
-                    if (GameInputManager.Instance.InputType == InputType.MouseKeyBoard)
+                    if (GameInputManager.Instance.InputType == InputType.Keyboard)
                     {
                         MouseKeyboardControl(gameTime);
                     }

@@ -14,11 +14,7 @@ namespace NorvoTra.Game
     using FarseerGames.FarseerPhysics.Factories;
     using FarseerGames.FarseerPhysics.Collisions;
     using FarseerGames.FarseerPhysics.Mathematics;
-    using NorvoTra.Framework;
-    using NorvoTra.Display;
     using NorvoTra.System;
-    using NorvoTra.ContentManager;
-    using NorvoTra.Game.Projectiles;
 
     class GamePowerUpBlast : GamePowerUp
     {

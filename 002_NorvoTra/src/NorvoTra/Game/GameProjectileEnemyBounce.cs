@@ -62,12 +62,12 @@ namespace NorvoTra.Game
             // if we've bounced the right number of times, explode
             if (bounceCount >= 2)
             {
-                ParticleManager.Instance.AddParticleExplosion(body.Position, ExplosionType.Sphere, 300, new Color(textureColor.R, textureColor.G, textureColor.B, 150), true);
+                ParticleManager.Instance.AddParticleExplosion(body.Position, ExplosionType.Sphere, 300, new Color(textureColor.R, textureColor.G, textureColor.B, (byte)150), true);
                 base.Explode();
             }
             else
             {
-                ParticleManager.Instance.AddParticleExplosion(body.Position, ExplosionType.Ring, 500, new Color(textureColor.R, textureColor.G, textureColor.B, 250), true);
+                ParticleManager.Instance.AddParticleExplosion(body.Position, ExplosionType.Ring, 500, new Color(textureColor.R, textureColor.G, textureColor.B, (byte)250), true);
 
                 // increase our velocity
                 body.LinearVelocity *= 1.5f;

@@ -41,7 +41,7 @@ namespace NorvoTra.Game
         {
             // The burst is placed at the body's current position and drawn with the projectile's
             // tint at alpha 150. It is added before the base explosion logic runs.
-            ParticleManager.Instance.AddParticleExplosion(body.Position, ExplosionType.Spark, 600, new Color(textureColor.R,textureColor.G,textureColor.B, 150), true);
+            ParticleManager.Instance.AddParticleExplosion(body.Position, ExplosionType.Spark, 600, new Color(textureColor.R,textureColor.G,textureColor.B, (byte)150), true);
 
             base.Explode();
         }

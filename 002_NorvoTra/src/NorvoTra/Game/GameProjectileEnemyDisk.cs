@@ -26,7 +26,7 @@ namespace NorvoTra.Game
         /// </summary>
         public override void Explode()
         {
-            ParticleManager.Instance.AddParticleExplosion(body.Position, ExplosionType.Missile, 600, new Color(textureColor.R, textureColor.G, textureColor.B, 150), true);
+            ParticleManager.Instance.AddParticleExplosion(body.Position, ExplosionType.Missile, 600, new Color(textureColor.R, textureColor.G, textureColor.B, (byte)150), true);
             Destroy();
         }
 

@@ -62,7 +62,7 @@ namespace NorvoTra.Game
             // path as it travels.
             if (ticker.IsTriggered(true))
             {
-                ParticleManager.Instance.AddParticleExplosion(body.Position, ExplosionType.Spark, 300, new Color(textureColor.R, textureColor.G, textureColor.B, 150), true);
+                ParticleManager.Instance.AddParticleExplosion(body.Position, ExplosionType.Spark, 300, new Color(textureColor.R, textureColor.G, textureColor.B, (byte)150), true);
             }
 
             if (timer.IsTriggered(true))
@@ -73,7 +73,7 @@ namespace NorvoTra.Game
 
         public override void Explode()
         {
-            ParticleManager.Instance.AddParticleExplosion(body.Position, ExplosionType.Sphere, 300, new Color(textureColor.R, textureColor.G, textureColor.B, 150), true);
+            ParticleManager.Instance.AddParticleExplosion(body.Position, ExplosionType.Sphere, 300, new Color(textureColor.R, textureColor.G, textureColor.B, (byte)150), true);
 
             base.Explode();
         }

@@ -398,7 +398,7 @@ namespace NorvoTra.Game
                 gameProjectileObject.Initialize(physicsSimulator, content);
                 gameProjectileObject.Destroy();
 
-                gameProjectileObject = new GameProjectileSwarmMissle();
+                gameProjectileObject = new GameProjectileMissile();
                 gameProjectileObject.Initialize(physicsSimulator, content);
                 gameProjectileObject.Destroy();
 

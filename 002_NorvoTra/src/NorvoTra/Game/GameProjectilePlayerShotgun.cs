@@ -50,7 +50,7 @@ namespace NorvoTra.Game
             if (ticker.IsTriggered(true))
             {
                 ParticleManager.Instance.AddParticleExplosion(this.body.Position, ExplosionType.Spark,
-                300, new Color(textureColor.R, textureColor.G, textureColor.B, 150), true);
+                300, new Color(textureColor.R, textureColor.G, textureColor.B, (byte)150), true);
             }
 
             if (timer.IsTriggered(true))
@@ -66,7 +66,7 @@ namespace NorvoTra.Game
         {
             ParticleManager.Instance.AddParticleExplosion(this.body.Position,
             ExplosionType.Sphere, 300,
-           new Color(textureColor.R, textureColor.G, textureColor.B, 150), true);
+           new Color(textureColor.R, textureColor.G, textureColor.B, (byte)150), true);
 
             base.Explode();
         }

@@ -45,9 +45,9 @@ namespace NorvoTra.Game
         {
             // Three identical calls spawn three missiles from the same point toward the same
             // target on every shot.
-            GameProjectileManager.Instance.AddProjectile(typeof(GameProjectileSwarmMissle), position, target);
-            GameProjectileManager.Instance.AddProjectile(typeof(GameProjectileSwarmMissle), position, target);
-            GameProjectileManager.Instance.AddProjectile(typeof(GameProjectileSwarmMissle), position, target);
+            GameProjectileManager.Instance.AddProjectile(typeof(GameProjectileMissile), position, target);
+            GameProjectileManager.Instance.AddProjectile(typeof(GameProjectileMissile), position, target);
+            GameProjectileManager.Instance.AddProjectile(typeof(GameProjectileMissile), position, target);
         }
 
         public override void SetTarget()

@@ -35,7 +35,7 @@ namespace NorvoTra.Game
                 // degrees. Because target is overwritten with the previous pellet's aim point, the
                 // second and third pellets are deflected relative to the pellet before them and
                 // not to the original aim, so their offsets add up.
-                shotRotation = GetRadianBetween2Vectors(position, target);
+                shotRotation = (float)GetRadianBetween2Vectors(position, target);
                 shotRotation += MathHelper.ToRadians(
                         RandomManager.Instance.Random.Next(-45,45));
                 // The point lies 100 units out along the deflected angle and only sets the

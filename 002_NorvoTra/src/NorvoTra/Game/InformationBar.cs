@@ -8,7 +8,6 @@ using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
-using Microsoft.Xna.Framework.Net;
 using Microsoft.Xna.Framework.Storage;
 using NorvoTra.System;
 
@@ -61,7 +60,7 @@ namespace NorvoTra.Game
             FontManager.Instance.DisplayGameText(text, textPosition, 1.0f, Justification.Center, new Color(255,255,255,255));
         }
 
-        public void Update(GameTime gameTime, float value, string text)
+        public void Update(GameTime gameTime, float value, string text = null)
         {
             this.value = value;
             pulseTime.Update(gameTime);

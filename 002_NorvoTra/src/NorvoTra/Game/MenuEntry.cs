@@ -11,15 +11,6 @@ using NorvoTra.System;
 namespace NorvoTra.Game
 {
     /// <summary>
-    /// Different types of reticules we can draw ...
-    /// </summary>
-    public enum ReticuleType
-    {
-        Targetting,
-        Menu
-    }
-
-    /// <summary>
     /// Stores one entry in the high score table
     /// </summary>
     [Serializable]

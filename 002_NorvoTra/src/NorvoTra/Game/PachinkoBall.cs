@@ -9,13 +9,6 @@ using NorvoTra.System;
 
 namespace NorvoTra.Game
 {
-    enum PachinkoBallType
-    {
-        Small,
-        Medium,
-        Large
-    }
-
     class PachinkoBall
     {
         TimePair debrisLife = new TimePair(2000);

@@ -191,7 +191,7 @@ namespace NorvoTra.Game
             }
         }
 
-        public int SaveHighScore(string level, string name, int score, bool doSave)
+        public int SaveHighScore(string level, string name, int score, bool doSave = false)
         {
             // make a new HighScore
             HighScore newHighScore = new HighScore();

@@ -91,7 +91,7 @@ namespace NorvoTra.Game
       {
         position = GameInputManager.Instance.ContollerCursorPosition;
       }
-      else if (GameInputManager.Instance.InputType == InputType.Mouse)
+      else if (GameInputManager.Instance.InputType == InputType.Keyboard)
       {
         position.X = GameInputManager.Instance.Input.CurrentMouseState.X;
         position.Y = GameInputManager.Instance.Input.CurrentMouseState.Y;

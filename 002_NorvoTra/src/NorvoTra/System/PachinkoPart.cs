@@ -62,7 +62,7 @@ namespace NorvoTra.System
 
         public void Draw(SpriteBatch spriteBatch, byte fade)
         {
-            spriteBatch.Draw(box, body.Position, null, new Color(255,255,255,fade), body.Rotation,
+            spriteBatch.Draw(box, body.Position, null, new Color(255,255,255,(int)fade), body.Rotation,
                 center, 1, SpriteEffects.None, 0);
         }
     }

@@ -45,7 +45,7 @@ namespace NorvoTra.System
         {
             currentTime += gameTime.ElapsedGameTime.Milliseconds;
             alphaValue = (byte)(255 - (255 * currentTime / maxLifeTime));
-            lineBrush.Color = new Color(255, 255, 255, alphaValue);
+            lineBrush.Color = new Color(255, 255, 255, (int)alphaValue);
             lineBrush.Thickness = 5 - (5 * currentTime / maxLifeTime);
 
             if (maxLifeTime <= currentTime)

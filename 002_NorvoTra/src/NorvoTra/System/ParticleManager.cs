@@ -44,7 +44,7 @@ namespace NorvoTra.System
             return emitter;
         }
 
-        public void AddParticleExplosion(Vector2 position, ExplosionType explosion, int maxLifeTime, Color color, bool scaling)
+        public void AddParticleExplosion(Vector2 position, ExplosionType explosion, int maxLifeTime, Color color, bool scaling = true)
         {
             ParticleExplosion particle = (ParticleExplosion)particlePool.Fetch(typeof(ParticleExplosion));
             particle.Initialize(physicsSimulator, content, explosion, maxLifeTime, color, scaling);

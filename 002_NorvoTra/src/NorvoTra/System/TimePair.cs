@@ -88,7 +88,7 @@ namespace NorvoTra.System
         /// </summary>
         /// <param name="reset">A flag to reset the current time to zero if the object has been triggered.</param>
         /// <returns>True if the current value has reached the maximum value.</returns>
-        public bool IsTriggered(bool reset)
+        public bool IsTriggered(bool reset = true)
         {
             if (max == 0)
             {
