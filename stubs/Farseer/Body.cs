@@ -19,13 +19,17 @@ namespace FarseerGames.FarseerPhysics.Dynamics
         float linearDragCoefficient = .001f;
         float rotationalDragCoefficient = .001f;
         bool enabled = true;
+        /// <summary> a move asked for while Aether could not take it, made after the step </summary>
+        (Vector2 position, float rotation)? pendingTransform;
         #endregion
 
         internal Body(PhysicsSimulator simulator, float mass, float inertia)
         {
             Simulator = simulator;
-            Inner = simulator.World.CreateBody(Vector2.Zero, 0, BodyType.Dynamic);
+            Inner = new AetherBody();
+            Inner.BodyType = BodyType.Dynamic;
             Inner.SleepingAllowed = false;
+            simulator.Change(() => { if (!IsDisposed) simulator.World.Add(Inner); });
             Inner.Tag = this;
             this.mass = mass;
             this.inertia = inertia;
@@ -38,14 +42,14 @@ namespace FarseerGames.FarseerPhysics.Dynamics
 
         public Vector2 Position
         {
-            get { return Units.ToPixels(Inner.Position); }
-            set { Vector2 meters = Units.ToMeters(value); Inner.SetTransformIgnoreContacts(ref meters, Inner.Rotation); }
+            get { return pendingTransform?.position ?? Units.ToPixels(Inner.Position); }
+            set { SetTransform(value, Rotation); }
         }
 
         public float Rotation
         {
-            get { return Inner.Rotation; }
-            set { Vector2 meters = Inner.Position; Inner.SetTransformIgnoreContacts(ref meters, value); }
+            get { return pendingTransform?.rotation ?? Inner.Rotation; }
+            set { SetTransform(Position, value); }
         }
 
         public Vector2 LinearVelocity
@@ -83,7 +87,7 @@ namespace FarseerGames.FarseerPhysics.Dynamics
         public bool IsStatic
         {
             get { return Inner.BodyType == BodyType.Static; }
-            set { Inner.BodyType = value ? BodyType.Static : BodyType.Dynamic; ApplyMass(); }
+            set { Simulator.Change(() => { Inner.BodyType = value ? BodyType.Static : BodyType.Dynamic; ApplyMass(); }); }
         }
 
         /// <summary> false takes the body and its geoms out of the simulation </summary>
@@ -130,7 +134,22 @@ namespace FarseerGames.FarseerPhysics.Dynamics
                 return;
             IsDisposed = true;
             Simulator.Springs.RemoveAll(spring => spring.Body1 == this || spring.Body2 == this);
-            Simulator.Change(() => Simulator.World.Remove(Inner));
+            Simulator.Change(() => { if (Inner.World != null) Simulator.World.Remove(Inner); });
+        }
+
+        /// <summary> moves the body now, or after the step when the world is locked </summary>
+        void SetTransform(Vector2 position, float rotation)
+        {
+            bool queued = pendingTransform != null;
+            pendingTransform = (position, rotation);
+            if (!queued)
+                Simulator.Change(() =>
+                {
+                    Vector2 meters = Units.ToMeters(pendingTransform.Value.position);
+                    float angle = pendingTransform.Value.rotation;
+                    pendingTransform = null;
+                    Inner.SetTransformIgnoreContacts(ref meters, angle);
+                });
         }
 
         /// <summary> gives Aether the mass, inertia and drag in its units </summary>

@@ -36,12 +36,16 @@ namespace FarseerGames.FarseerPhysics.Collisions
             Body = body;
             foreach (Shape shape in shapes)
             {
-                Fixture fixture = body.Inner.CreateFixture(shape);
+                Fixture fixture = new Fixture(shape);
                 fixture.Tag = this;
                 fixture.Friction = frictionCoefficient;
                 Fixtures.Add(fixture);
             }
-            body.ApplyMass();
+            body.Simulator.Change(() =>
+            {
+                Fixtures.ForEach(fixture => body.Inner.Add(fixture));
+                body.ApplyMass();
+            });
         }
 
         #region Properties

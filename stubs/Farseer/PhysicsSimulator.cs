@@ -67,7 +67,7 @@ namespace FarseerGames.FarseerPhysics
         /// <summary> runs a change of the world now, or after the step when the world is locked </summary>
         internal void Change(Action change)
         {
-            if (World.IsLocked)
+            if (World.IsLocked || deferred.Count > 0)
                 deferred.Add(change);
             else
                 change();
@@ -75,10 +75,9 @@ namespace FarseerGames.FarseerPhysics
 
         void RunDeferred()
         {
-            Action[] changes = deferred.ToArray();
+            for (int i = 0; i < deferred.Count; i++)
+                deferred[i]();
             deferred.Clear();
-            foreach (Action change in changes)
-                change();
         }
 
         static bool CanCollide(Geom geom1, Geom geom2)

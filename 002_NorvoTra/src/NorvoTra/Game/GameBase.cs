@@ -318,7 +318,7 @@ namespace NorvoTra.Game
             body = FarseerGames.FarseerPhysics.Factories.BodyFactory.Instance.CreatePolygonBody(physicsSimulator, textureVertices, 45);
             geom = FarseerGames.FarseerPhysics.Factories.GeomFactory.Instance.CreatePolygonGeom(physicsSimulator, body, textureVertices, 0f);
             geom.OnCollision += new FarseerGames.FarseerPhysics.Collisions.CollisionEventHandler(Collide);
-            geom.OnCollision += new CollisionEventHandler(collisionHandler);
+            geom.OnCollision += collisionHandler;
 
         }
 

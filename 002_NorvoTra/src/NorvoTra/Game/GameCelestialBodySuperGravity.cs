@@ -71,7 +71,7 @@ namespace NorvoTra.Game
 
             //add collision behavior
             geom.OnCollision += new CollisionEventHandler(Collide);
-            geom.OnCollision += new CollisionEventHandler(collisionHandler);
+            geom.OnCollision += collisionHandler;
         }
 
         /// <summary>
