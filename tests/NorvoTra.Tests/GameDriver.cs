@@ -198,7 +198,7 @@ namespace NorvoTra.Tests
             return UntilTop<BriefingMenuScreen>();
         }
 
-        /// <summary> from the briefing into play: Accept, then Launch over the loaded level </summary>
+        /// <summary> from the briefing into a tutorial level: Accept, Launch over the loaded level, close the panels </summary>
         public GameplayScreen Play(string levelName)
         {
             Briefing(levelName);
@@ -206,8 +206,21 @@ namespace NorvoTra.Tests
             UntilTop<LaunchScreen>(3000);
             GameplayScreen level = (GameplayScreen)Do(() => Screens.GetScreens()[Screens.GetScreens().Length - 2]);
             Click("Launch");
+            // the tutorial levels show their panels once, soon after the start
+            UntilTop<TutorialPopUpScreen>(3000);
+            Press(Keys.Escape);
             Until(() => Screens.GetScreens().Last() == level && NorvoTra.Game.GamePlayer.Instance.PlayerHasControl, 3000);
             return level;
+        }
+
+        /// <summary> clicks an entry whose handler exits the game, and takes the game back from exiting </summary>
+        public void ClickAndExit(string text)
+        {
+            Click(text);
+            object platform = typeof(Microsoft.Xna.Framework.Game).GetField("Platform", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Game);
+            FieldInfo exiting = platform.GetType().GetField("_isExiting", BindingFlags.NonPublic | BindingFlags.Instance);
+            Assert.True(Do(() => (int)exiting.GetValue(platform)) > 0);
+            Do(() => exiting.SetValue(platform, 0));
         }
 
         /// <summary> points at the menu entry of the top screen with the given text and clicks it </summary>

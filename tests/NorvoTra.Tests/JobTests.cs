@@ -64,5 +64,133 @@ namespace NorvoTra.Tests
             game.Press(60, Keys.W);
             Assert.True(game.Do(() => GamePlayer.Instance.GetPosition().Y) < start.Y - 20);
         }
+
+        [Fact]
+        public void WinningALevelEntersTheScoreAndContinuesToTheNextBriefing()
+        {
+            game.Play("First Contact");
+            game.Press(Keys.F4);
+            // back at the base (flown there in one step)
+            game.Do(() => GamePlayer.Instance.SetPosition(GameBase.Instance.GetPosition()));
+            game.Until(() => game.Screens.GetScreens().Last() is HighScoreScreenInGame || game.Screens.GetScreens().Last() is GameLevelCompleteScreen, 6000);
+            if (game.Top is HighScoreScreenInGame)
+            {
+                game.Press(Keys.Z);
+                game.Press(Keys.Enter);
+                game.UntilTop<GameLevelCompleteScreen>();
+                Assert.Contains(game.Do(() => PlayerProfileManager.Instance.GetHighScoreTable("maps/level1")), score => score.Name.EndsWith("z"));
+            }
+            else
+            {
+                game.UntilTop<GameLevelCompleteScreen>();
+            }
+            Assert.True(game.Do(() => PlayerProfileManager.Instance.CurrentPlayerProfile.UnlockedLevel[1]));
+
+            game.Click("Continue");
+            game.UntilTop<BriefingMenuScreen>(3000);
+            Assert.Equal("maps/level2", game.Do(() => PlayerProfileManager.Instance.CurrentMap));
+        }
+
+        [Fact]
+        public void LosingShowsGameOverAndRestartPlaysTheLevelAgain()
+        {
+            game.Play("First Contact");
+            game.Press(Keys.F3);
+            game.UntilTop<GameOverScreen>(3000);
+            game.Click("Restart Level");
+            game.UntilTop<GameplayScreenLevel>(3000);
+        }
+
+        [Fact]
+        public void PauseOffersResumeHelpControlsAndQuit()
+        {
+            game.Play("First Contact");
+            int losses = game.Do(() => PlayerProfileManager.Instance.CurrentPlayerProfile.LossCount);
+            game.Press(Keys.Escape);
+            game.UntilTop<PauseMenuScreen>();
+            game.Click("Help");
+            game.UntilTop<TutorialPopUpScreen>();
+            game.Press(Keys.Escape);
+            game.UntilTop<PauseMenuScreen>();
+            game.Click("Controls");
+            game.UntilTop<ControlsScreen>();
+            game.Click("Back");
+            game.UntilTop<PauseMenuScreen>();
+            game.Click("Resume Game");
+            game.UntilTop<GameplayScreenTutorial1>();
+
+            game.Press(Keys.Escape);
+            game.UntilTop<PauseMenuScreen>();
+            game.Click("Quit Game");
+            game.UntilTop<ConfirmationScreen>();
+            game.Click("Yes");
+            game.UntilTop<MainMenuScreen>(3000);
+            Assert.True(File.Exists(GameDriver.ProfileFile));
+            Assert.True(game.Do(() => PlayerProfileManager.Instance.CurrentPlayerProfile.LossCount) >= losses);
+        }
+
+        [Fact]
+        public void SurvivalOpensOnceLevelTwentyIsWon()
+        {
+            game.MainMenu();
+            game.Do(() =>
+            {
+                PlayerProfileManager.Instance.CurrentMapIndex = 19;
+                PlayerProfileManager.Instance.UnlockNextMap();
+            });
+            game.MainMenu();
+            game.Click("Survival Mode");
+            game.UntilTop<SurvivalMenuScreen>();
+            game.Click("Accept");
+            game.UntilTop<LaunchScreen>(3000);
+            Assert.IsType<GameplayScreenSurvival>(game.Do(() => game.Screens.GetScreens()[game.Screens.GetScreens().Length - 2]));
+            Assert.Equal("Survival", game.Do(() => GameLevelManager.Instance.MapDetails.Name));
+        }
+
+        [Fact]
+        public void StatisticsAndCreditsOpenFromTheMainMenu()
+        {
+            game.MainMenu();
+            game.Click("Statistics");
+            game.UntilTop<AchievementsMenuScreen>();
+            game.Click("Main Menu");
+            game.UntilTop<MainMenuScreen>();
+            game.Click("Credits");
+            game.UntilTop<CreditsMenuScreen>();
+        }
+
+        [Fact]
+        public void TellAFriendHandsTheMessageToTheGuide()
+        {
+            game.MainMenu();
+            StringWriter console = new StringWriter();
+            TextWriter before = global::System.Console.Out;
+            global::System.Console.SetOut(console);
+            try
+            {
+                game.Click("Tell a Friend");
+            }
+            finally
+            {
+                global::System.Console.SetOut(before);
+            }
+            Assert.Contains("Try out", console.ToString());
+        }
+
+        [Fact]
+        public void QuitSavesTheProfileAndItIsReadBackAtTheNextStart()
+        {
+            game.MainMenu();
+            File.Delete(GameDriver.ProfileFile);
+            game.Do(() => PlayerProfileManager.Instance.CurrentPlayerProfile.EnemiesKilled = 4321);
+            game.Click("Quit Game");
+            game.UntilTop<ConfirmationScreen>();
+            game.ClickAndExit("Yes");
+            Assert.True(File.Exists(GameDriver.ProfileFile));
+
+            game.Do(() => PlayerProfileManager.Instance.CurrentPlayerProfile.EnemiesKilled = 0);
+            game.Do(() => PlayerProfileManager.Instance.Load());
+            Assert.Equal(4321, game.Do(() => PlayerProfileManager.Instance.CurrentPlayerProfile.EnemiesKilled));
+        }
     }
 }
