@@ -1,0 +1,173 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using GameLoader;
+using GameStateManagement;
+using Microsoft.Xna.Framework;
+using NorvoTra.Game;
+using Xunit;
+
+namespace NorvoTra.Tests
+{
+    /// <summary> The rules that the jobs rest on, each through the game's own managers and screens. </summary>
+    public class RuleTests
+    {
+        GameDriver game = GameDriver.Instance;
+
+        [Fact]
+        public void ContentDataComesBackAsWrittenThroughTheGameLoaderReaders()
+        {
+            game.MainMenu();
+            MapDetailLoader map = game.Do(() => game.Game.Content.Load<MapDetailLoader>("maps/level5"));
+            Assert.Equal(new Vector2(2500, 2500), map.LevelSize);
+            Assert.Equal("Collect 10", map.WinCondition);
+            Assert.Equal("Sound/Music/high", map.HighBPM);
+            Assert.Equal(3, map.SmashCount);
+
+            List<BaseTurretLoader> loadOut = game.Do(() => game.Game.Content.Load<List<BaseTurretLoader>>(map.BaseLoadOut));
+            Assert.Equal(new[] { "GameTurretPlayerShotgun", "GameTurretBaseDebrisBeam" }, loadOut.Select(t => t.Type));
+            Assert.Equal(new Vector2(60, -50), loadOut[1].Position);
+            List<GameEnemyProceduralLoader> units = game.Do(() => game.Game.Content.Load<List<GameEnemyProceduralLoader>>(map.AllowedUnitsXml));
+            Assert.Equal("GameEnemyTank", units[2].EnemyType);
+            Assert.Equal(3, units[2].EnemyValue);
+            List<CelestialBodiesLoader> bodies = game.Do(() => game.Game.Content.Load<List<CelestialBodiesLoader>>(map.CelestialBodies));
+            Assert.Equal("level/gravitySpiral2", bodies.Single().Path);
+            Assert.Equal("sludge", bodies.Single().Type);
+        }
+
+        [Fact]
+        public void ScreensTransitionOnAndExitingRemovesThemAfterTransitionOff()
+        {
+            game.MainMenu();
+            CreditsMenuScreen credits = game.Do(() => new CreditsMenuScreen());
+            game.Do(() => game.Screens.AddScreen(credits));
+            Assert.Equal(ScreenState.TransitionOn, game.Do(() => credits.ScreenState));
+            game.UntilTop<CreditsMenuScreen>();
+            Assert.Equal(255, game.Do(() => credits.TransitionAlpha));
+
+            game.Do(() => credits.ExitScreen());
+            game.Frames(1);
+            Assert.Equal(ScreenState.TransitionOff, game.Do(() => credits.ScreenState));
+            game.Until(() => !game.Screens.GetScreens().Contains(credits));
+            game.UntilTop<MainMenuScreen>();
+        }
+
+        [Fact]
+        public void AnEnemyShotThatHitsTheShipDamagesIt()
+        {
+            game.Play("First Contact");
+            int health = game.Do(() => GamePlayer.Instance.Health);
+            game.Do(() =>
+            {
+                Vector2 ship = GamePlayer.Instance.GetPosition();
+                GameProjectileManager.Instance.AddProjectile(typeof(GameProjectileEnemyBullet), ship + new Vector2(80, 0), ship);
+            });
+            game.Until(() => GamePlayer.Instance.Health < health, 200);
+        }
+
+        [Fact]
+        public void ACollectGoalIsWonOnlyWithTheWholeCount()
+        {
+            game.Play("First Contact");
+            Assert.False(game.Do(() => GameLevelManager.Instance.PlayerWon));
+            game.Do(() => GamePlayer.Instance.AddDebrisCount(9));
+            game.Frames(20);
+            Assert.False(game.Do(() => GameLevelManager.Instance.PlayerWon));
+            game.Do(() => GamePlayer.Instance.AddDebrisCount(1));
+            game.Until(() => GameLevelManager.Instance.PlayerWon, 100);
+        }
+
+        [Fact]
+        public void LevelsAfterTheTutorialsPlayAsPlainLevels()
+        {
+            game.MainMenu();
+            game.Do(() => PlayerProfileManager.Instance.CurrentPlayerProfile.UnlockedLevel[3] = true);
+            game.Briefing("Open Space");
+            game.Click("Accept");
+            game.UntilTop<LaunchScreen>(3000);
+            Assert.IsType<GameplayScreenLevel>(game.Do(() => game.Screens.GetScreens()[game.Screens.GetScreens().Length - 2]));
+        }
+
+        [Fact]
+        public void ANextLevelUnlocksOnceAndTheLastMapUnlocksNothing()
+        {
+            game.MainMenu();
+            game.Do(() =>
+            {
+                PlayerProfileManager profiles = PlayerProfileManager.Instance;
+                profiles.CurrentPlayerProfile.UnlockedLevel[6] = false;
+                profiles.CurrentMapIndex = 5;
+                Assert.True(profiles.UnlockNextMap());
+                Assert.True(profiles.CurrentPlayerProfile.UnlockedLevel[6]);
+                Assert.False(profiles.UnlockNextMap());
+                profiles.CurrentMapIndex = 20;
+                Assert.False(profiles.UnlockNextMap());
+            });
+        }
+
+        [Fact]
+        public void HighScoresRankAndOnlyTheTopFiveAreKept()
+        {
+            game.MainMenu();
+            game.Do(() =>
+            {
+                PlayerProfileManager profiles = PlayerProfileManager.Instance;
+                foreach (int score in new[] { 500, 400, 300, 200, 100 })
+                    profiles.SaveHighScore("maps/level9", "p" + score, score, true);
+                Assert.Equal(3, profiles.SaveHighScore("maps/level9", "probe", 350));
+                Assert.Equal(new[] { 500, 400, 300, 200, 100 }, profiles.GetHighScoreTable("maps/level9").Select(h => h.Score));
+                Assert.Equal(0, profiles.SaveHighScore("maps/level9", "low", 50, true));
+                Assert.Equal(1, profiles.SaveHighScore("maps/level9", "top", 900, true));
+                Assert.Equal(new[] { 900, 500, 400, 300, 200 }, profiles.GetHighScoreTable("maps/level9").Select(h => h.Score));
+            });
+        }
+
+        [Fact]
+        public void AMissingOrBrokenProfileStartsAFreshOne()
+        {
+            game.MainMenu();
+            string saved = File.Exists(GameDriver.ProfileFile) ? File.ReadAllText(GameDriver.ProfileFile) : null;
+            try
+            {
+                File.WriteAllText(GameDriver.ProfileFile, "<PlayerProfile><broken");
+                game.Do(() => PlayerProfileManager.Instance.Load());
+                AssertFresh();
+                File.Delete(GameDriver.ProfileFile);
+                game.Do(() => PlayerProfileManager.Instance.Load());
+                AssertFresh();
+            }
+            finally
+            {
+                if (saved != null)
+                    File.WriteAllText(GameDriver.ProfileFile, saved);
+                game.Do(() => PlayerProfileManager.Instance.Load());
+            }
+        }
+
+        void AssertFresh()
+        {
+            List<bool> unlocked = game.Do(() => PlayerProfileManager.Instance.CurrentPlayerProfile.UnlockedLevel);
+            Assert.Equal(21, unlocked.Count);
+            Assert.True(unlocked[0]);
+            Assert.DoesNotContain(true, unlocked.Skip(1));
+            Assert.All(game.Do(() => PlayerProfileManager.Instance.GetHighScoreTable("maps/level1")), score => Assert.Equal(0, score.Score));
+        }
+
+        [Fact]
+        public void DifficultySetsTheEnemyMultipliersWhenALevelIsAccepted()
+        {
+            game.Briefing("First Contact");
+            float[] expected = { 0.8f, 1f, 2f, 3f };
+            Difficulty difficulty = game.Do(() => PlayerProfileManager.Instance.CurrentPlayerProfile.Difficulty);
+            while (difficulty != Difficulty.Insane)
+            {
+                game.Click(difficulty.ToString());
+                difficulty = game.Do(() => PlayerProfileManager.Instance.CurrentPlayerProfile.Difficulty);
+            }
+            game.Click("Accept");
+            game.UntilTop<LaunchScreen>(3000);
+            Assert.Equal(expected[(int)Difficulty.Insane], game.Do(() => GameEnemyManager.Instance.EnemyMultiplier));
+            Assert.Equal(expected[(int)Difficulty.Insane], game.Do(() => GameProjectileManager.Instance.EnemyMultiplier));
+        }
+    }
+}
