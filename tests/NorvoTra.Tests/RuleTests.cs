@@ -66,15 +66,32 @@ namespace NorvoTra.Tests
         }
 
         [Fact]
+        public void TheBaseMissileTurretFiresMissilesThatDamageAnEnemy()
+        {
+            game.Play("First Contact");
+            GameEnemyObject enemy = game.Do(() =>
+            {
+                GameTurretManager.Instance.AddTurret(typeof(GameTurretBaseMissile), GameBase.Instance, new Vector2(0, 60));
+                return GameEnemyManager.Instance.AddEnemy(typeof(GameEnemySoldier), GameBase.Instance.GetPosition() + new Vector2(0, 400));
+            });
+            game.Until(() => enemy.IsDeployed);
+            int health = game.Do(() => enemy.Health);
+            game.Until(() => GameProjectileManager.Instance.ProjectileList.Any(p => p is GameProjectileMissile), 400);
+            game.Until(() => enemy.Health < health || !enemy.Active, 2500);
+        }
+
+        [Fact]
         public void ACollectGoalIsWonOnlyWithTheWholeCount()
         {
             game.Play("First Contact");
-            Assert.False(game.Do(() => GameLevelManager.Instance.PlayerWon));
-            game.Do(() => GamePlayer.Instance.AddDebrisCount(9));
-            game.Frames(20);
-            Assert.False(game.Do(() => GameLevelManager.Instance.PlayerWon));
-            game.Do(() => GamePlayer.Instance.AddDebrisCount(1));
-            game.Until(() => GameLevelManager.Instance.PlayerWon, 100);
+            // level 1 is "Collect 10": one more gum drop at a time, the goal holds from ten on
+            for (int drops = 0; drops < 15; drops++)
+            {
+                game.Do(() => Assert.Equal(GamePlayer.Instance.GetDebrisCount() >= 10, GameLevelManager.Instance.PlayerWon));
+                game.Do(() => GamePlayer.Instance.AddDebrisCount(1));
+                game.Frames(2);
+            }
+            Assert.True(game.Do(() => GameLevelManager.Instance.PlayerWon));
         }
 
         [Fact]
