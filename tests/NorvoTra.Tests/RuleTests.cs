@@ -81,6 +81,23 @@ namespace NorvoTra.Tests
         }
 
         [Fact]
+        public void AGumDropHitByTheShipsShotFollowsTheShipOnItsSpring()
+        {
+            game.Play("First Contact");
+            GameGumDrop drop = game.Do(() =>
+            {
+                Vector2 ship = GamePlayer.Instance.GetPosition();
+                GameGumDrop gumDrop = GameGumDropManager.Instance.AddGumDrop(ship + new Vector2(150, 0), GameGumDropManager.Instance.GumDropTypes[1]);
+                GameProjectileManager.Instance.AddProjectile(typeof(GameProjectileGumDropBullet), ship + new Vector2(40, 0), ship + new Vector2(150, 0));
+                return gumDrop;
+            });
+            game.Until(() => drop.IsLinked, 300);
+
+            game.Do(() => GamePlayer.Instance.SetPosition(drop.GetPosition() + new Vector2(0, -500)));
+            game.Until(() => Vector2.Distance(drop.GetPosition(), GamePlayer.Instance.GetPosition()) < 300, 1500);
+        }
+
+        [Fact]
         public void ACollectGoalIsWonOnlyWithTheWholeCount()
         {
             game.Play("First Contact");
