@@ -68,6 +68,12 @@ namespace NorvoTra.Tests
             get { return Do(() => Screens.GetScreens().Last()); }
         }
 
+        /// <summary> the screen just under the top one, such as the level under its launch pop-up </summary>
+        public GameScreen UnderTop
+        {
+            get { return Do(() => Screens.GetScreens()[Screens.GetScreens().Length - 2]); }
+        }
+
         /// <summary> runs code on the game's thread </summary>
         public T Do<T>(Func<T> function)
         {
@@ -204,7 +210,7 @@ namespace NorvoTra.Tests
             Briefing(levelName);
             Click("Accept");
             UntilTop<LaunchScreen>(3000);
-            GameplayScreen level = (GameplayScreen)Do(() => Screens.GetScreens()[Screens.GetScreens().Length - 2]);
+            GameplayScreen level = (GameplayScreen)UnderTop;
             Click("Launch");
             // the tutorial levels show their panels once, soon after the start
             UntilTop<TutorialPopUpScreen>(3000);

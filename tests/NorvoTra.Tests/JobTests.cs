@@ -143,7 +143,7 @@ namespace NorvoTra.Tests
             game.UntilTop<SurvivalMenuScreen>();
             game.Click("Accept");
             game.UntilTop<LaunchScreen>(3000);
-            Assert.IsType<GameplayScreenSurvival>(game.Do(() => game.Screens.GetScreens()[game.Screens.GetScreens().Length - 2]));
+            Assert.IsType<GameplayScreenSurvival>(game.UnderTop);
             Assert.Equal("Survival", game.Do(() => GameLevelManager.Instance.MapDetails.Name));
         }
 

@@ -119,7 +119,7 @@ namespace NorvoTra.Tests
             game.Briefing("Open Space");
             game.Click("Accept");
             game.UntilTop<LaunchScreen>(3000);
-            Assert.IsType<GameplayScreenLevel>(game.Do(() => game.Screens.GetScreens()[game.Screens.GetScreens().Length - 2]));
+            Assert.IsType<GameplayScreenLevel>(game.UnderTop);
         }
 
         [Fact]
