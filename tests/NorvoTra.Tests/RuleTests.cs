@@ -1,9 +1,12 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using GameLoader;
 using GameStateManagement;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
 using NorvoTra.Game;
 using Xunit;
 
@@ -59,7 +62,9 @@ namespace NorvoTra.Tests
             int health = game.Do(() => GamePlayer.Instance.Health);
             game.Do(() =>
             {
-                Vector2 ship = GamePlayer.Instance.GetPosition();
+                // away from the base, whose parts stop the shot
+                Vector2 ship = new Vector2(-600, 600);
+                GamePlayer.Instance.SetPosition(ship);
                 GameProjectileManager.Instance.AddProjectile(typeof(GameProjectileEnemyBullet), ship + new Vector2(80, 0), ship);
             });
             game.Until(() => GamePlayer.Instance.Health < health, 200);
@@ -69,15 +74,20 @@ namespace NorvoTra.Tests
         public void TheBaseMissileTurretFiresMissilesThatDamageAnEnemy()
         {
             game.Play("First Contact");
+            // F5 clears the level's own enemies and E stops the base: one target for the missiles, out of the shotgun's reach
+            game.Press(Keys.F5);
+            game.Until(() => GameEnemyManager.Instance.AreAllEnemiesDead);
+            game.Press(Keys.E);
+            Assert.Equal(BaseOrders.Stop, game.Do(() => GameBase.Instance.BaseOrders));
             GameEnemyObject enemy = game.Do(() =>
             {
                 GameTurretManager.Instance.AddTurret(typeof(GameTurretBaseMissile), GameBase.Instance, new Vector2(0, 60));
-                return GameEnemyManager.Instance.AddEnemy(typeof(GameEnemySoldier), GameBase.Instance.GetPosition() + new Vector2(0, 400));
+                return GameEnemyManager.Instance.AddEnemy(typeof(GameEnemySoldier), GameBase.Instance.GetPosition() + new Vector2(0, 700));
             });
             game.Until(() => enemy.IsDeployed);
             int health = game.Do(() => enemy.Health);
             game.Until(() => GameProjectileManager.Instance.ProjectileList.Any(p => p is GameProjectileMissile), 400);
-            game.Until(() => enemy.Health < health || !enemy.Active, 2500);
+            game.Until(() => enemy.Health < health || !enemy.Active, 600);
         }
 
         [Fact]
@@ -86,7 +96,9 @@ namespace NorvoTra.Tests
             game.Play("First Contact");
             GameGumDrop drop = game.Do(() =>
             {
-                Vector2 ship = GamePlayer.Instance.GetPosition();
+                // away from the base, whose parts stop the shot
+                Vector2 ship = new Vector2(-600, 600);
+                GamePlayer.Instance.SetPosition(ship);
                 GameGumDrop gumDrop = GameGumDropManager.Instance.AddGumDrop(ship + new Vector2(150, 0), GameGumDropManager.Instance.GumDropTypes[1]);
                 GameProjectileManager.Instance.AddProjectile(typeof(GameProjectileGumDropBullet), ship + new Vector2(40, 0), ship + new Vector2(150, 0));
                 return gumDrop;
@@ -109,6 +121,28 @@ namespace NorvoTra.Tests
                 game.Frames(2);
             }
             Assert.True(game.Do(() => GameLevelManager.Instance.PlayerWon));
+        }
+
+        [Fact]
+        public void DestroyAndSurviveGoalsAreWonOnlyOnceMet()
+        {
+            game.MainMenu();
+            game.Do(() => PlayerProfileManager.Instance.CurrentPlayerProfile.UnlockedLevel[2] = PlayerProfileManager.Instance.CurrentPlayerProfile.UnlockedLevel[3] = true);
+            // level 3 is "Destroy All Enemies": the waves still to come count until F5 clears them
+            game.Play("Defense");
+            Assert.False(game.Do(() => GameLevelManager.Instance.PlayerWon));
+            game.Press(Keys.F5);
+            game.Until(() => GameLevelManager.Instance.PlayerWon, 300);
+
+            // level 4 is "Survive 60": not won a moment before the sixtieth second, won after it
+            game.Briefing("Open Space");
+            game.Click("Accept");
+            game.UntilTop<LaunchScreen>(3000);
+            game.Click("Launch");
+            game.Until(() => GamePlayer.Instance.PlayerHasControl, 3000);
+            game.Do(() => typeof(GamePlayer).GetField("totalTimePlayed", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(GamePlayer.Instance, TimeSpan.FromSeconds(59.5)));
+            Assert.False(game.Do(() => GameLevelManager.Instance.PlayerWon));
+            game.Until(() => GameLevelManager.Instance.PlayerWon, 300);
         }
 
         [Fact]
