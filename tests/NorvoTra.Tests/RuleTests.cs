@@ -21,7 +21,12 @@ namespace NorvoTra.Tests
         public void ContentDataComesBackAsWrittenThroughTheGameLoaderReaders()
         {
             game.MainMenu();
-            MapDetailLoader map = game.Do(() => game.Game.Content.Load<MapDetailLoader>("maps/level5"));
+            game.Do(() => PlayerProfileManager.Instance.CurrentPlayerProfile.UnlockedLevel[4] = true);
+            game.Briefing("Drift");
+            game.Click("Accept");
+            game.UntilTop<LaunchScreen>(3000);
+            // GameLevelManager.LoadLevel("maps/level5") has run under the launch screen
+            MapDetailLoader map = game.Do(() => GameLevelManager.Instance.MapDetails);
             Assert.Equal(new Vector2(2500, 2500), map.LevelSize);
             Assert.Equal("Collect 10", map.WinCondition);
             Assert.Equal("Sound/Music/high", map.HighBPM);
@@ -29,6 +34,7 @@ namespace NorvoTra.Tests
 
             List<BaseTurretLoader> loadOut = game.Do(() => game.Game.Content.Load<List<BaseTurretLoader>>(map.BaseLoadOut));
             Assert.Equal(new[] { "GameTurretPlayerShotgun", "GameTurretBaseDebrisBeam" }, loadOut.Select(t => t.Type));
+            Assert.Equal(loadOut.Select(t => t.Type), game.Do(() => GameBase.Instance.TurretList.Select(t => t.GetType().Name).ToList()));
             Assert.Equal(new Vector2(60, -50), loadOut[1].Position);
             List<GameEnemyProceduralLoader> units = game.Do(() => game.Game.Content.Load<List<GameEnemyProceduralLoader>>(map.AllowedUnitsXml));
             Assert.Equal("GameEnemyTank", units[2].EnemyType);
