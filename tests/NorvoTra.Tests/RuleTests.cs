@@ -34,7 +34,7 @@ namespace NorvoTra.Tests
 
             List<BaseTurretLoader> loadOut = game.Do(() => game.Game.Content.Load<List<BaseTurretLoader>>(map.BaseLoadOut));
             Assert.Equal(new[] { "GameTurretPlayerShotgun", "GameTurretBaseDebrisBeam" }, loadOut.Select(t => t.Type));
-            Assert.Equal(loadOut.Select(t => t.Type), game.Do(() => GameBase.Instance.TurretList.Select(t => t.GetType().Name).ToList()));
+            Assert.Equal(loadOut.Select(t => t.Type), game.Do(() => GameTurretManager.Instance.TurretList.Where(t => t.Host == GameBase.Instance).Select(t => t.GetType().Name).ToList()));
             Assert.Equal(new Vector2(60, -50), loadOut[1].Position);
             List<GameEnemyProceduralLoader> units = game.Do(() => game.Game.Content.Load<List<GameEnemyProceduralLoader>>(map.AllowedUnitsXml));
             Assert.Equal("GameEnemyTank", units[2].EnemyType);
