@@ -1,8 +1,8 @@
 /*
  * Runs a plain level, the levels after the tutorials and every restart, on top of the shared
- * gameplay screen. It ends the level once: a loss shows the game over screen, and a win unlocks
- * the next map, saves the profile, records the score and shows the high score entry when the
- * score ranks, else the level complete screen.
+ * gameplay screen; the tutorial levels build on it. It ends the level once: a loss shows the game
+ * over screen, and a win unlocks the next map, saves the profile, records the score and shows the
+ * high score entry when the score ranks, else the level complete screen.
  */
 using System;
 using Microsoft.Xna.Framework;

@@ -12,17 +12,15 @@ using NorvoTra.System;
 
 namespace GameStateManagement
 {
-    class GameplayScreenTutorial2 : GameplayScreen
+    class GameplayScreenTutorial2 : GameplayScreenLevel
     {
         TimePair tutorialTimeout = new TimePair(5000);
         /// <summary>
         /// Constructor.
         /// </summary>
         public GameplayScreenTutorial2(string levelDetails)
+            : base(levelDetails)
         {
-            TransitionOnTime = TimeSpan.FromSeconds(2.0);
-            TransitionOffTime = TimeSpan.FromSeconds(2.0);
-            this.levelDetails = levelDetails;
         }
 
         public override void Update(GameTime gameTime, bool otherScreenHasFocus, bool coveredByOtherScreen)
@@ -33,41 +31,6 @@ namespace GameStateManagement
             {
                 ScreenManager.AddScreen(new TutorialPopUpScreen("menu/panel2", "menu/panel3"));
                 tutorialTimeout.Active = false;
-            }
-
-            if (GameLevelManager.Instance.PlayerLost)
-            {
-                if (!continueGamePlay)
-                {
-                    continueGamePlay = true;
-                    DisableGamePlay();
-                    GameScoreManager.Instance.Lost();
-                    ScreenManager.AddScreen(new GameOverScreen("normal"));
-                }
-            }
-            else if (GameBase.Instance.PlayerWon)
-            {
-                if (!continueGamePlay)
-                {
-                    continueGamePlay = true;
-                    DisableGamePlay();
-                    bool unlockedNextMap = PlayerProfileManager.Instance.UnlockNextMap();
-                    PlayerProfileManager.Instance.Save();
-
-                    GameScoreManager.Instance.Win();
-
-                    // If this is a high score, then show the high score screen.  If not, end the game.
-                    if (PlayerProfileManager.Instance.SaveHighScore(levelDetails, PlayerProfileManager.Instance.GamerName, GameScoreManager.Instance.Score, false) > 0)
-                    {
-                        ScreenManager.AddScreen(new HighScoreScreenInGame(GameLevelManager.Instance.MapDetails.Name, levelDetails, unlockedNextMap));
-                    }
-                    else
-                    {
-                        ScreenManager.AddScreen(new GameLevelCompleteScreen(levelDetails, unlockedNextMap));
-
-                    }
-
-                }
             }
         }
     }

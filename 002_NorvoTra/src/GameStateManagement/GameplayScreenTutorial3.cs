@@ -19,14 +19,13 @@ namespace GameStateManagement
 
         public override void Update(GameTime gameTime, bool otherScreenHasFocus, bool coveredByOtherScreen)
         {
+            base.Update(gameTime, otherScreenHasFocus, coveredByOtherScreen);
             tutorialTimeout.Update(gameTime);
             if (tutorialTimeout.IsTriggered(true) && GamePlayer.Instance.PlayerHasControl)
             {
                 ScreenManager.AddScreen(new TutorialPopUpScreen("menu/panel4", "menu/panel5"));
                 tutorialTimeout.Active = false;
             }
-
-            base.Update(gameTime, otherScreenHasFocus, coveredByOtherScreen);
         }
     }
 }
