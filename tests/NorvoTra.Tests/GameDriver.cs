@@ -204,13 +204,19 @@ namespace NorvoTra.Tests
             return UntilTop<BriefingMenuScreen>();
         }
 
-        /// <summary> from the briefing into a tutorial level: Accept, Launch over the loaded level, close the panels </summary>
-        public GameplayScreen Play(string levelName)
+        /// <summary> from the briefing, Accept: the level loads under the launch screen </summary>
+        public GameplayScreen Accept(string levelName)
         {
             Briefing(levelName);
             Click("Accept");
             UntilTop<LaunchScreen>(3000);
-            GameplayScreen level = (GameplayScreen)UnderTop;
+            return (GameplayScreen)UnderTop;
+        }
+
+        /// <summary> from the briefing into a tutorial level: Accept, Launch over the loaded level, close the panels </summary>
+        public GameplayScreen Play(string levelName)
+        {
+            GameplayScreen level = Accept(levelName);
             Click("Launch");
             // the tutorial levels show their panels once, soon after the start
             UntilTop<TutorialPopUpScreen>(3000);

@@ -98,7 +98,7 @@ namespace NorvoTra.Tests
             game.Press(Keys.F3);
             game.UntilTop<GameOverScreen>(3000);
             game.Click("Restart Level");
-            game.UntilTop<GameplayScreenLevel>(3000);
+            Assert.IsType<GameplayScreenLevel>(game.UntilTop<GameplayScreenLevel>(3000));
         }
 
         [Fact]

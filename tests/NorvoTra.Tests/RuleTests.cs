@@ -22,9 +22,7 @@ namespace NorvoTra.Tests
         {
             game.MainMenu();
             game.Do(() => PlayerProfileManager.Instance.CurrentPlayerProfile.UnlockedLevel[4] = true);
-            game.Briefing("Drift");
-            game.Click("Accept");
-            game.UntilTop<LaunchScreen>(3000);
+            game.Accept("Drift");
             // GameLevelManager.LoadLevel("maps/level5") has run under the launch screen
             MapDetailLoader map = game.Do(() => GameLevelManager.Instance.MapDetails);
             Assert.Equal(new Vector2(2500, 2500), map.LevelSize);
@@ -141,9 +139,7 @@ namespace NorvoTra.Tests
             game.Until(() => GameLevelManager.Instance.PlayerWon, 300);
 
             // level 4 is "Survive 60": not won a moment before the sixtieth second, won after it
-            game.Briefing("Open Space");
-            game.Click("Accept");
-            game.UntilTop<LaunchScreen>(3000);
+            game.Accept("Open Space");
             game.Click("Launch");
             game.Until(() => GamePlayer.Instance.PlayerHasControl, 3000);
             game.Do(() => typeof(GamePlayer).GetField("totalTimePlayed", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(GamePlayer.Instance, TimeSpan.FromSeconds(59.5)));
@@ -156,10 +152,7 @@ namespace NorvoTra.Tests
         {
             game.MainMenu();
             game.Do(() => PlayerProfileManager.Instance.CurrentPlayerProfile.UnlockedLevel[3] = true);
-            game.Briefing("Open Space");
-            game.Click("Accept");
-            game.UntilTop<LaunchScreen>(3000);
-            Assert.IsType<GameplayScreenLevel>(game.UnderTop);
+            Assert.IsType<GameplayScreenLevel>(game.Accept("Open Space"));
         }
 
         [Fact]
