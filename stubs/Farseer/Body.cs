@@ -152,11 +152,15 @@ namespace FarseerGames.FarseerPhysics.Dynamics
                 });
         }
 
-        /// <summary> gives Aether the mass, inertia and drag in its units </summary>
+        /// <summary>
+        /// gives Aether the mass, inertia and drag in its units, about the body's position, as Farseer
+        /// bodies turn; Aether has moved the centre to its shapes' centroid when it last recomputed mass
+        /// </summary>
         internal void ApplyMass()
         {
             if (IsStatic)
                 return;
+            Inner.LocalCenter = Vector2.Zero;
             Inner.Mass = mass;
             Inner.Inertia = Units.ToMeters(Units.ToMeters(inertia));
             Inner.LinearDamping = mass > 0 ? linearDragCoefficient / mass : 0;

@@ -36,6 +36,9 @@ namespace FarseerGames.FarseerPhysics.Collisions
             Body = body;
             foreach (Shape shape in shapes)
             {
+                // Aether works out a shape's centroid, which its collision measures from, only for a
+                // shape with density; the body's own mass is put back in Body.ApplyMass
+                shape.Density = 1;
                 Fixture fixture = new Fixture(shape);
                 fixture.Tag = this;
                 fixture.Friction = frictionCoefficient;
@@ -84,7 +87,10 @@ namespace FarseerGames.FarseerPhysics.Collisions
             Body.Simulator.Change(() =>
             {
                 if (!Body.IsDisposed)
+                {
                     Fixtures.ForEach(fixture => Body.Inner.Remove(fixture));
+                    Body.ApplyMass();
+                }
             });
         }
     }

@@ -95,6 +95,14 @@ namespace NorvoTra.Tests
         }
 
         [Fact]
+        public void TheBorderKeepsTheShipInTheGameArea()
+        {
+            game.Play("First Contact");
+            game.Press(540, Keys.D);
+            Assert.InRange(game.Do(() => GamePlayer.Instance.GetPosition().X), 0, game.Do(() => GameBorder.Instance.PlayableArea.Right));
+        }
+
+        [Fact]
         public void AGumDropHitByTheShipsShotFollowsTheShipOnItsSpring()
         {
             game.Play("First Contact");
