@@ -51,10 +51,10 @@ namespace NorvoTra.Tests
             Do(() => 0);
         }
 
-        /// <summary> the profile file as the game names it </summary>
+        /// <summary> the profile file as the game names it, after the gamer name it keeps </summary>
         public static string ProfileFile
         {
-            get { return Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "GumDropCelestialFrontier6.xml"; }
+            get { return Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + typeof(NorvoTra.Game.PlayerProfileManager).GetField("gamerName", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(NorvoTra.Game.PlayerProfileManager.Instance) + ".xml"; }
         }
 
         public ScreenManager Screens
