@@ -51,10 +51,10 @@ namespace NorvoTra.Tests
             Do(() => 0);
         }
 
-        /// <summary> the profile file as the game names it, after the gamer name it keeps </summary>
+        /// <summary> the profile file as the game names it, in the data folder, after the gamer name it keeps </summary>
         public static string ProfileFile
         {
-            get { return Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + typeof(NorvoTra.Game.PlayerProfileManager).GetField("gamerName", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(NorvoTra.Game.PlayerProfileManager.Instance) + ".xml"; }
+            get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), typeof(NorvoTra.Game.PlayerProfileManager).GetField("gamerName", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(NorvoTra.Game.PlayerProfileManager.Instance) + ".xml"); }
         }
 
         public ScreenManager Screens
@@ -223,6 +223,14 @@ namespace NorvoTra.Tests
             Press(Keys.Escape);
             Until(() => Screens.GetScreens().Last() == level && NorvoTra.Game.GamePlayer.Instance.PlayerHasControl, 3000);
             return level;
+        }
+
+        /// <summary> in play, F5 clears the level's own enemies and E stops the base </summary>
+        public void ClearEnemiesAndStopTheBase()
+        {
+            Press(Keys.F5);
+            Until(() => NorvoTra.Game.GameEnemyManager.Instance.AreAllEnemiesDead);
+            Press(Keys.E);
         }
 
         /// <summary> clicks an entry whose handler exits the game, and takes the game back from exiting </summary>

@@ -99,9 +99,9 @@ namespace NorvoTra.Game
         {
             get
             {
-                currentMapIndex += 1;
-                if (currentMapIndex < mapList.Count)
+                if (currentMapIndex + 1 < mapList.Count)
                 {
+                    currentMapIndex += 1;
                     return mapList[currentMapIndex];
                 }
                 return "";
@@ -325,7 +325,7 @@ namespace NorvoTra.Game
 
 
                 string fileName = "";
-                fileName = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + gamerName + ".xml";
+                fileName = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), gamerName + ".xml");
 
                 FileStream stream = File.Open(fileName, FileMode.Create);
                 XmlSerializer serializer = new XmlSerializer(typeof(PlayerProfile));
@@ -420,7 +420,7 @@ namespace NorvoTra.Game
 
                 //get our player profile
                 string fileName = "";
-                fileName = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + gamerName + ".xml";
+                fileName = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), gamerName + ".xml");
 
                 if (!File.Exists(fileName))
                 {
@@ -439,11 +439,12 @@ namespace NorvoTra.Game
                 }
                 else
                 {
-                    FileStream stream = File.Open(fileName, FileMode.OpenOrCreate, FileAccess.Read);
-                    XmlSerializer serializer = new XmlSerializer(typeof(PlayerProfile));
+                    using (FileStream stream = File.Open(fileName, FileMode.OpenOrCreate, FileAccess.Read))
+                    {
+                        XmlSerializer serializer = new XmlSerializer(typeof(PlayerProfile));
 
-                    playerProfile = (PlayerProfile)serializer.Deserialize(stream);
-                    stream.Close();
+                        playerProfile = (PlayerProfile)serializer.Deserialize(stream);
+                    }
 
                     LoadHighScoreTable();
 
