@@ -15,7 +15,7 @@ namespace GameStateManagement
         #region Fields
 
         #region User Content
-        private string message;
+        private string message = "";
         #endregion
 
         #region Internal

@@ -57,13 +57,13 @@ namespace GameStateManagement
             AudioManager.Instance.PlayWMA("Sound/Music/menu_win", true);
 
             // Format the time
-            if (GamePlayer.Instance.TotalTimePlayed.Minutes < 10)
+            if ((int)GamePlayer.Instance.TotalTimePlayed.TotalMinutes < 10)
             {
-                timeComplete = "0" + GamePlayer.Instance.TotalTimePlayed.Minutes + ":";
+                timeComplete = "0" + (int)GamePlayer.Instance.TotalTimePlayed.TotalMinutes + ":";
             }
             else
             {
-                timeComplete = GamePlayer.Instance.TotalTimePlayed.Minutes + ":";
+                timeComplete = (int)GamePlayer.Instance.TotalTimePlayed.TotalMinutes + ":";
             }
             if (GamePlayer.Instance.TotalTimePlayed.Seconds < 10)
             {

@@ -173,6 +173,7 @@ namespace GameStateManagement
         public override void UnloadContent()
         {
             content.Unload();
+            spriteBatch.Dispose();
             
         }
 #endregion
@@ -200,7 +201,7 @@ namespace GameStateManagement
                 gameCelestialBodyManager.Update(gameTime);
                 // Converts the frame time to seconds: 16 milliseconds gives a step of 0.016. The
                 // step runs after the player, enemies and projectiles have updated.
-                physicsSimulator.Update((float)gameTime.ElapsedGameTime.Milliseconds * .001f);
+                physicsSimulator.Update((float)gameTime.ElapsedGameTime.TotalSeconds);
                 gameLevel.Update(gameTime);
                 starsManager.Update(gameTime);
                 particleManager.Update(gameTime);

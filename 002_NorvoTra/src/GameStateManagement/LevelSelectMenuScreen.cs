@@ -170,7 +170,8 @@ namespace GameStateManagement
 
         protected override void OnCancel()
         {
-            // Cancel opens a new main menu screen, which is the same result as the back button.
+            // Cancel leaves for a new main menu screen, which is the same result as the back button.
+            ExitScreen();
             ScreenManager.AddScreen(new MainMenuScreen());
         }
 
@@ -178,11 +179,13 @@ namespace GameStateManagement
         {
             // The sender's Data holds the map asset name set in the constructor, and it is passed
             // on to the briefing screen.
+            ExitScreen();
             ScreenManager.AddScreen(new BriefingMenuScreen(((MenuEntry)sender).Data));
         }
 
         private void MainMenu(object sender, EventArgs e)
         {
+            ExitScreen();
             ScreenManager.AddScreen(new MainMenuScreen());
         }
 

@@ -173,6 +173,7 @@ namespace GameStateManagement
         /// </summary>
         void SurvivalGameMenuEntrySelected(object sender, EventArgs e)
         {
+            ExitScreen();
             ScreenManager.AddScreen(new SurvivalMenuScreen("maps/survival"));
         }
 
@@ -181,6 +182,7 @@ namespace GameStateManagement
         /// </summary>
         void PlayGameMenuEntrySelected(object sender, EventArgs e)
         {
+            ExitScreen();
             ScreenManager.AddScreen(new LevelSelectMenuScreen());
            
         }

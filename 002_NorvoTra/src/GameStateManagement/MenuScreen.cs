@@ -134,13 +134,14 @@ namespace GameStateManagement
         #region Update and Draw
 
         /// <summary>
-        /// Hit-tests the mouse cursor against one entry's box; it returns false for a controller
-        /// and for negative indices, which covers the -1 "no selection" value.
+        /// Hit-tests the mouse cursor against one entry's box; it returns false for a controller,
+        /// for negative indices, which covers the -1 "no selection" value, and for indices past
+        /// the end, as on a screen with no entries such as the splash.
         /// </summary>
         protected bool isMenuCollision(int menuEntry)
         {
             
-            if ((GameInputManager.Instance.InputType == InputType.Controller) || (menuEntry < 0))
+            if ((GameInputManager.Instance.InputType == InputType.Controller) || (menuEntry < 0) || (menuEntry >= menuEntries.Count))
             {
                 return false;
             }
@@ -225,9 +226,9 @@ namespace GameStateManagement
         /// </summary>
         protected virtual void OnSelectEntry(int entryIndex)
         {
-            // The entry is chosen by selectedEntry, not by the entryIndex argument; the count
-            // check skips indices past the end of the list.
-            if (menuEntries.Count > selectedEntry)
+            // The entry is chosen by selectedEntry, not by the entryIndex argument; the checks
+            // skip -1 (no selection) and indices past the end of the list.
+            if (selectedEntry >= 0 && menuEntries.Count > selectedEntry)
             {
                 menuEntries[selectedEntry].OnSelectEntry();
             }
@@ -369,7 +370,7 @@ namespace GameStateManagement
             }
            
             //make title
-            Vector2 titleSize = font.MeasureString(menuTitle);
+            Vector2 titleSize = bigFont.MeasureString(menuTitle);
             // The x position is half the screen width minus half the measured title width, so the
             // title sits centred at y 50 before the transition offset is applied.
             titlePosition = new Vector2(ResolutionManager.Instance.ScreenWidth / 2 - titleSize.X / 2, 50);

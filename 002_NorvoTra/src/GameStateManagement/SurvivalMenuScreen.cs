@@ -235,6 +235,7 @@ namespace GameStateManagement
 
         void goBackToMainMenu(object sender, EventArgs e)
         {
+            ExitScreen();
             ScreenManager.AddScreen(new MainMenuScreen());
         }
 

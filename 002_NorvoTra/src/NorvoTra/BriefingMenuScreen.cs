@@ -153,6 +153,7 @@ using NorvoTra.System;
 			/// Event handler for when the decline menu entry is selected.
 			/// </summary>
 			void goBackToLevelSelectMenu(object sender, EventArgs e) {
+				ExitScreen();
 				ScreenManager.AddScreen(new LevelSelectMenuScreen());
 			}
 
