@@ -455,10 +455,10 @@ namespace NorvoTra.Game
                 else
                     return false;
             }
-            else if (geometry2.Tag.GetType().BaseType == typeof(GamePowerUp) ||
+            else if (geometry2.Tag != null && (geometry2.Tag.GetType().BaseType == typeof(GamePowerUp) ||
                 geometry2.Tag.GetType().BaseType == typeof(GameProjectileObjectPlayer) ||
                 geometry2.Tag.GetType() == typeof(GamePlayer) ||
-                geometry2.Tag.GetType() == typeof(GameBaseGrinder))
+                geometry2.Tag.GetType() == typeof(GameBaseGrinder)))
                 return false;
             
             return true;
@@ -548,7 +548,7 @@ namespace NorvoTra.Game
                     particleManager.AddParticleExplosion(Instance.GetPosition(), ExplosionType.Sphere, 800, Color.White, false);
                 }
             }
-            else
+            else if (!isLeaving)
             {
                 SetShipTurretsCanFire(true);
             }

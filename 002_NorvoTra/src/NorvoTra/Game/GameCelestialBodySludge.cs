@@ -96,7 +96,7 @@ namespace NorvoTra.Game
                 {
                     alpha += 1;
                 }
-                else
+                else if (alpha > targetAlpha)
                 {
                     alpha -= 1;
                 }

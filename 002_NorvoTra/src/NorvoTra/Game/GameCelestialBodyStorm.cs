@@ -96,7 +96,7 @@ namespace NorvoTra.Game
                 {
                     alpha++;
                 }
-                else
+                else if (alpha > targetAlpha)
                 {
                     alpha--;
                 }

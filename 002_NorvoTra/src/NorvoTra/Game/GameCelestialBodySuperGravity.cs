@@ -56,7 +56,7 @@ namespace NorvoTra.Game
             geom = GeomFactory.Instance.CreateCircleGeom(physicsSimulator, body, radius, 10);
 
             //position and rotation 
-            body.Position = Vector2.Zero;
+            body.Position = position;
             body.IsStatic = true;
 
             //enable

@@ -51,7 +51,7 @@ namespace NorvoTra.Game
             distanceToTarget = Vector2.Distance(body.Position, GamePlayer.Instance.GetPosition());
             directionToTarget = GamePlayer.Instance.GetPosition() - body.Position;
 
-            if (directionToTarget.X != 0 && directionToTarget.Y != 0)
+            if (directionToTarget.X != 0 || directionToTarget.Y != 0)
             {
                 directionToTarget.Normalize();
             }

@@ -38,7 +38,6 @@ namespace NorvoTra.Game
 
         public override void Update(GameTime gameTime)
         {
-            base.Update(gameTime);
             //attempt to locate the nearest player projectile, we are looking for the one within the danger radius
             projectile = GameProjectileManager.Instance.FindNearestPlayerProjectile(body.Position, out distance);
             //get the distance between this object and the player

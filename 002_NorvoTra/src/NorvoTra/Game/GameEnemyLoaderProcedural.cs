@@ -18,12 +18,11 @@ namespace NorvoTra.Game
         private void AddEnemies(List<GameEnemyLoader> enemies)
         {
             GameEnemyManager gameEnemyManager = GameEnemyManager.Instance;
-            int timeIntervalBetweenEnemies = 1000;
             int timeDelay = 0;
 
             for (int i = 0; i < enemies.Count; i++)
             {
-                timeDelay = i * 5 * timeIntervalBetweenEnemies;
+                timeDelay = enemies[i].TimeToSpawn;
                 gameEnemyManager.AddEnemyToDeployList(Type.GetType("NorvoTra.Game." + enemies[i].EnemyType), enemies[i].Position, timeDelay);
             }
 

@@ -281,14 +281,14 @@ namespace NorvoTra.Game
             distance = 0;
             bool validEnemyFound = false;
             float closestValue = float.MaxValue;
-            for (int i = 1; i < enemies.Count; i++)
+            for (int i = 0; i < enemies.Count; i++)
             {
                 if (enemies[i].IsDeployed)
                 {
-                    validEnemyFound = true;
                     distance = Vector2.Distance(enemies[i].GetPosition(), position);
                     if (distance < closestValue && ignoreThisObject != enemies[i])
                     {
+                        validEnemyFound = true;
                         closestValue = distance;
                         closestEnemy = enemies[i];
                     }
@@ -392,6 +392,7 @@ namespace NorvoTra.Game
                 {
                     AddEnemy(enemiesToDeploy[i].EnemyType, enemiesToDeploy[i].Position);
                     enemiesToDeploy.RemoveAt(i);
+                    i--;
                 }
             }
             #endregion
@@ -404,6 +405,7 @@ namespace NorvoTra.Game
                 {
                     enemyPool.Insert(enemies[i]);
                     enemies.RemoveAt(i);
+                    i--;
                     enemiesKilled++;
                     continue;
                 }

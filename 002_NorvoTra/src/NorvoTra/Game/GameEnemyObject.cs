@@ -384,7 +384,7 @@ namespace NorvoTra.Game
                     return false;
                 }
             }
-            else if (geometry2.Tag.GetType() == typeof(GameGumDrop) || geometry2.Tag.GetType().BaseType == typeof(GamePowerUp))
+            else if (geometry2.Tag is GameGumDrop || geometry2.Tag.GetType().BaseType == typeof(GamePowerUp))
             {
                 float accumulatedPenetration = 0;
                 foreach (Contact c in contactList)

@@ -45,7 +45,7 @@ namespace NorvoTra.Game
             this.objectValue = 50;
             this.maxHealth = Health = 300;
             this.movementSpeed = 800;
-            shipName = "Dead Weight";
+            shipName = "Small Defender";
 
             base.Initialize(physicsSimulator, content);
             GameTurretManager.Instance.AddTurret(typeof(GameTurretEnemyLaserAntiProjectile),this, new Vector2(0, 0));

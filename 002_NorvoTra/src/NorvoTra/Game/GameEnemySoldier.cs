@@ -49,7 +49,7 @@ namespace NorvoTra.Game
             {
                 ApplyForce(GetVectorFromRadian(rotationRadians) * movementSpeed);
             }
-            if (canFire && (distanceToHoldAwayFromBase <= firingRange))
+            if (canFire && (distanceToBase <= firingRange))
             {
                 shotFrequency.Update(gameTime);
                 if (shotFrequency.IsTriggered(true))

@@ -54,7 +54,7 @@ namespace NorvoTra.Game
 
             
             //fire missiles
-            if (canFire && distanceToHoldAwayFromBase <= firingRange)
+            if (canFire && distanceToBase <= firingRange)
             {
                 shotFrequency.Update(gameTime);
                 if (shotFrequency.IsTriggered(true))

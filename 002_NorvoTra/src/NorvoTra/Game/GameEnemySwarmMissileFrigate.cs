@@ -39,7 +39,7 @@ namespace NorvoTra.Game
             #endregion
 
             // set the xyz name of my ship!
-            shipName = "Dead Weight";
+            shipName = "Swarm Missile Frigate";
 
             base.Initialize(physicsSimulator, content);
         }
