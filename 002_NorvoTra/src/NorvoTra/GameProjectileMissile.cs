@@ -78,8 +78,7 @@ namespace NorvoTra {
                 }
                 if(enemyTarget == null || !enemyTarget.Active) {
                     enemyTarget = GameEnemyManager.Instance.FindNearestEnemy(body.Position);
-                    if (enemyTarget == null)
-                        noEnemy = true;
+                    noEnemy = enemyTarget == null;
                 }
                 if (updateFrequency.IsTriggered(true) && !noEnemy) {
                     particleEmitter.IsSpewing = true;

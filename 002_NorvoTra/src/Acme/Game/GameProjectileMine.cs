@@ -36,11 +36,11 @@ namespace NorvoTra.Game
 
         public override void Update(GameTime gameTime)
         {
-            if (enemyTarget == null || !enemyTarget.Active)
+            base.Update(gameTime);
+            if (noEnemy || enemyTarget == null || !enemyTarget.Active)
             {
                 enemyTarget = GameEnemyManager.Instance.FindNearestEnemy(this.body.Position);
-                if (enemyTarget == null || Math.Abs(Vector2.Distance(enemyTarget.Body.Position, body.Position)) > 500)
-                    noEnemy = true;
+                noEnemy = enemyTarget == null || Math.Abs(Vector2.Distance(enemyTarget.Body.Position, body.Position)) > 500;
             }
 
             if (!noEnemy)

@@ -158,7 +158,7 @@ namespace NorvoTra.Game
          
             float distanceFromCenter = Vector2.Distance(Vector2.Zero, turretOffSet);
             Vector2 relativeFacingVector = RotateVectorByRadian(turretOffSet, host.GetRotation());
-            if (relativeFacingVector.X != 0 && relativeFacingVector.Y != 0)
+            if (relativeFacingVector.X != 0 || relativeFacingVector.Y != 0)
             {
                 relativeFacingVector.Normalize();
             }

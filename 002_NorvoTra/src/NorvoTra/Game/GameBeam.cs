@@ -154,7 +154,7 @@ namespace NorvoTra.Game
             {
                 if (beam == BeamType.EnemyLaser || beam == BeamType.EnemyRepulsionLaser)
                 {
-                    if (geometry2.Tag.GetType() == typeof(GameGumDrop) || geometry2.Tag.GetType().BaseType == typeof(GamePowerUp) || geometry2.Tag.GetType() == typeof(GameBase)
+                    if (geometry2.Tag is GameGumDrop || geometry2.Tag.GetType().BaseType == typeof(GamePowerUp) || geometry2.Tag.GetType() == typeof(GameBase)
                         || geometry2.Tag.GetType() == typeof(GamePlayer))
                     {
                         if (damageTicker.IsTriggered(true))
@@ -177,7 +177,7 @@ namespace NorvoTra.Game
             {
                 if (beam == BeamType.BaseDebrisCollector)
                 {
-                    if (geometry2.Tag.GetType() == typeof(GameGumDrop) || geometry2.Tag.GetType().BaseType == typeof(GameEnemyObject))
+                    if (geometry2.Tag is GameGumDrop || geometry2.Tag.GetType().BaseType == typeof(GameEnemyObject))
                     {
                         applyForceOnForeignObject(800, (GameObject)geometry2.Tag);
                     }
@@ -195,7 +195,7 @@ namespace NorvoTra.Game
             realPos = GetRealPosition();
 
             force = gameObject.GetPosition() - realPos;
-            if (force.X != 0 && force.Y != 0)
+            if (force.X != 0 || force.Y != 0)
             {
                 force.Normalize();
             }

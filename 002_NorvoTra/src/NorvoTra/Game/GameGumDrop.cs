@@ -371,7 +371,7 @@ namespace NorvoTra.Game
                 }
             }
             //now we need to check if we hit something else, like an outter wall or another gum drop
-            else if (geometry2.Tag.GetType() == typeof(GameGumDrop) || geometry2.Tag.GetType().BaseType == typeof(GamePowerUp))
+            else if (geometry2.Tag is GameGumDrop || geometry2.Tag.GetType().BaseType == typeof(GamePowerUp))
             {
                 //we'll take some damage based on how hard the prefered body bounced off
                 float damageScale = 0;

@@ -291,6 +291,7 @@ namespace NorvoTra.Game
 
           gumDropPool.Insert(gumDropList[i]);
           gumDropList.RemoveAt(i);
+          i--;
         }
         else
         {
@@ -305,6 +306,7 @@ namespace NorvoTra.Game
         {
           powerUpList[i].Destroy();
           powerUpList.RemoveAt(i);
+          i--;
         }
         else
         {

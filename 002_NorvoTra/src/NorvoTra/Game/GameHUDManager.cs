@@ -163,6 +163,7 @@ namespace NorvoTra.Game
                 {
                     textPopUpPool.Insert(textPopUps[i]);
                     textPopUps.RemoveAt(i);
+                    i--;
                 }
             }
 

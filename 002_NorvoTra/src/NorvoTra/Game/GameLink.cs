@@ -194,7 +194,7 @@ namespace NorvoTra.Game
                 beadProgress += beadSpeed;
                 beadVector = host1.GetPosition() - host2.GetPosition();
                 beadDistance = Vector2.Distance(host1.GetPosition(), host2.GetPosition());
-                if (beadVector.X != 0 && beadVector.Y != 0)
+                if (beadVector.X != 0 || beadVector.Y != 0)
                     beadVector.Normalize();
                 // beadVector points from host2 to host1, so subtracting it moves the bead from
                 // host1 toward host2.

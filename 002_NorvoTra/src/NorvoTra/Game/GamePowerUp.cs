@@ -92,7 +92,7 @@ namespace NorvoTra.Game
         {
             Vector2 playerLinearVelocity = body.LinearVelocity;
 
-            if (playerLinearVelocity.X != 0 && playerLinearVelocity.Y != 0)
+            if (playerLinearVelocity.X != 0 || playerLinearVelocity.Y != 0)
             {
                 playerLinearVelocity.Normalize();
                 body.ApplyForce(playerLinearVelocity * 75);

@@ -59,7 +59,7 @@ namespace NorvoTra.Game
 
             if (Math.Abs(body.LinearVelocity.X) > 400 || Math.Abs(body.LinearVelocity.Y) > 400)
             {
-                if (Math.Abs(body.LinearVelocity.X) < 800 || Math.Abs(body.LinearVelocity.Y) < 800)
+                if (Math.Abs(body.LinearVelocity.X) < 800 && Math.Abs(body.LinearVelocity.Y) < 800)
                 {
                     smokeParticleEmitter.IsSpewing = true;
                 }
@@ -76,7 +76,7 @@ namespace NorvoTra.Game
 
             if (Math.Abs(body.LinearVelocity.X) > 800 || Math.Abs(body.LinearVelocity.Y) > 800)
             {
-                if (Math.Abs(body.LinearVelocity.X) < 1300 || Math.Abs(body.LinearVelocity.Y) < 1300)
+                if (Math.Abs(body.LinearVelocity.X) < 1300 && Math.Abs(body.LinearVelocity.Y) < 1300)
                 {
                     sparkleParticleEmitter.IsSpewing = true;
                 }

@@ -425,6 +425,7 @@ namespace NorvoTra.Game
                 {
                     projectilePool.Insert((GameProjectileObject)projectiles[count]);
                     projectiles.RemoveAt(count);
+                    count--;
                     continue;
                 }
 

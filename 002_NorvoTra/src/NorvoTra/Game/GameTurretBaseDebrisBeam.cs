@@ -42,7 +42,7 @@ namespace NorvoTra.Game
             tempTargetObject = GameEnemyManager.Instance.FindNearestEnemy(host.GetPosition());
             targetGameObject = GameGumDropManager.Instance.FindNearestHarvestableGumDrop(host.GetPosition());
 
-            if (tempTargetObject != null && targetGameObject != null && Vector2.Distance(tempTargetObject.GetPosition(), position) < Vector2.Distance(targetGameObject.GetPosition(), position))
+            if (tempTargetObject != null && (targetGameObject == null || Vector2.Distance(tempTargetObject.GetPosition(), position) < Vector2.Distance(targetGameObject.GetPosition(), position)))
             {
                 targetGameObject = tempTargetObject;
             }

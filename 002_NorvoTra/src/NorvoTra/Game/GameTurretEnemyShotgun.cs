@@ -32,17 +32,14 @@ namespace NorvoTra.Game
             for(int i = 0; i<3; i++)
             {
                 // Random.Next excludes its upper bound, so each offset falls between -45 and 44
-                // degrees. Because target is overwritten with the previous pellet's aim point, the
-                // second and third pellets are deflected relative to the pellet before them and
-                // not to the original aim, so their offsets add up.
+                // degrees, and each pellet is deflected from the original aim.
                 shotRotation = (float)GetRadianBetween2Vectors(position, target);
                 shotRotation += MathHelper.ToRadians(
                         RandomManager.Instance.Random.Next(-45,45));
                 // The point lies 100 units out along the deflected angle and only sets the
                 // direction for AddProjectile.
-                target = position + (GetVectorFromRadian(shotRotation) * 100);
                 GameProjectileManager.Instance.AddProjectile(typeof(GameProjectileEnemyShotgun),
-                    position, target);
+                    position, position + (GetVectorFromRadian(shotRotation) * 100));
             }
 
         }

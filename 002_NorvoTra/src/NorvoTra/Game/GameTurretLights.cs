@@ -23,7 +23,7 @@ namespace NorvoTra.Game
             Health = 10;
             range = 1000;
             alpha = 255;
-            down = false;
+            down = true;
         }
 
         public override void FireEvent()

@@ -87,6 +87,7 @@ namespace NorvoTra.Game
                     turretPool.Insert(turretList[i]);
                     turretList[i].Destroy();
                     turretList.RemoveAt(i);
+                    i--;
                 }
                 else
                 {

@@ -194,6 +194,7 @@ namespace NorvoTra.Game
                     pachinkoBallList[i].Destroy();
                     pool.Push(pachinkoBallList[i]);
                     pachinkoBallList.RemoveAt(i);
+                    i--;
                     continue;
                 }
                 
