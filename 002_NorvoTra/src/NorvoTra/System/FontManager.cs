@@ -117,18 +117,8 @@ namespace NorvoTra.System
                     }
                     else
                     {
-                        int tmpI = currentString.LastIndexOf(" ");
-                        if (tmpI > (-1))
-                        {
-                            TextByLines.Add(currentString.Substring(0, tmpI));
-                            currentString = currentString.Substring(tmpI + 1);
-                            currentString = currentString.Trim() + " " + Words[i];
-                        }
-                        else
-                        {
-                            TextByLines.Add(currentString);
-                            currentString = Words[i];
-                        }
+                        TextByLines.Add(currentString);
+                        currentString = Words[i];
                     }
                 }
 
@@ -215,9 +205,9 @@ namespace NorvoTra.System
                     // update to draw the next line
                     debugPosition.Y += debugFont.MeasureString(debugMessages[i]).Y;
                 }
-                // clear our display queue to get ready for next frame                
-                debugMessages.Clear();
             }
+            // clear our display queue to get ready for next frame                
+            debugMessages.Clear();
 
             // RE-INSERT USED FONT LOCATIONS
             for (int i = 0; i < gameMessages.Count; i++)

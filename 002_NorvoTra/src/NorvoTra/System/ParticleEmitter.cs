@@ -130,7 +130,7 @@ namespace NorvoTra.System
                 float distance = Vector2.Distance(Vector2.Zero, emitterOffSet);
                 Vector2 vec = RotateVectorByRadian(emitterOffSet, host.GetRotation());
 
-                if (vec.X != 0 && vec.Y != 0)
+                if (vec.X != 0 || vec.Y != 0)
                 {
                     vec.Normalize();
                 }

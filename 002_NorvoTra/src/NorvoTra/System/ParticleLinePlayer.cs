@@ -44,6 +44,11 @@ namespace NorvoTra.System
         public override void Update(GameTime gameTime)
         {
             currentTime += gameTime.ElapsedGameTime.Milliseconds;
+            // a dead previous particle goes back to the pool and may be reused elsewhere
+            if (previousParticle != null && !previousParticle.Active)
+            {
+                previousParticle = null;
+            }
             alphaValue = (byte)(255 - (255 * currentTime / maxLifeTime));
             lineBrush.Color = new Color(255, 255, 255, (int)alphaValue);
             lineBrush.Thickness = 5 - (5 * currentTime / maxLifeTime);

@@ -117,6 +117,7 @@ namespace NorvoTra.System
                 {
                     emitterPool.Insert(emitters[i]);
                     emitters.RemoveAt(i);
+                    i--;
                 }
             }
             for (int i = 0; i < particles.Count; i++)
@@ -127,6 +128,7 @@ namespace NorvoTra.System
                     particles[i].Destroy();
                     particlePool.Insert(particles[i]);
                     particles.RemoveAt(i);
+                    i--;
                 }
             }
         }

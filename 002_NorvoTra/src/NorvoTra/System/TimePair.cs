@@ -69,7 +69,7 @@ namespace NorvoTra.System
         public void Update(GameTime time)
         {
             if (!active) return;
-            current += (int)time.ElapsedGameTime.Milliseconds;
+            current += (int)time.ElapsedGameTime.TotalMilliseconds;
         }
 
         /// <summary>
