@@ -63,6 +63,15 @@ namespace NorvoTra.Tests
                 .GetField("position", global::System.Reflection.BindingFlags.NonPublic | global::System.Reflection.BindingFlags.Instance).GetValue(Reticule.Instance)));
             game.Press(60, Keys.W);
             Assert.True(game.Do(() => GamePlayer.Instance.GetPosition().Y) < start.Y - 20);
+            // the trail's segments join live particles laid before them, never one that died and went back to the pool
+            game.Do(() =>
+            {
+                var particles = (global::System.Collections.Generic.List<NorvoTra.System.Particle>)typeof(NorvoTra.System.ParticleManager)
+                    .GetField("particles", global::System.Reflection.BindingFlags.NonPublic | global::System.Reflection.BindingFlags.Instance).GetValue(NorvoTra.System.ParticleManager.Instance);
+                Assert.Contains(particles, p => p is NorvoTra.System.ParticleLinePlayer);
+                foreach (NorvoTra.System.ParticleLinePlayer line in particles.OfType<NorvoTra.System.ParticleLinePlayer>())
+                    Assert.True(line.PreviousParticle == null || (line.PreviousParticle.Active && particles.IndexOf(line.PreviousParticle) < particles.IndexOf(line)));
+            });
         }
 
         [Fact]

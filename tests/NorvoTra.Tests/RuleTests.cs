@@ -29,6 +29,11 @@ namespace NorvoTra.Tests
             Assert.Equal("Collect 10", map.WinCondition);
             Assert.Equal("Sound/Music/high", map.HighBPM);
             Assert.Equal(3, map.SmashCount);
+            // the enemies wait for their waves, one every WaveSpawnRate milliseconds
+            List<int> deployTimes = game.Do(() => ((global::System.Collections.IEnumerable)typeof(GameEnemyManager).GetField("enemiesToDeploy", BindingFlags.NonPublic | BindingFlags.Instance)
+                .GetValue(GameEnemyManager.Instance)).Cast<EnemyToDeploy>().Select(e => e.DeployTime).ToList());
+            Assert.Contains(deployTimes, time => time > 0);
+            Assert.All(deployTimes, time => Assert.Equal(0, time % map.WaveSpawnRate));
 
             List<BaseTurretLoader> loadOut = game.Do(() => game.Game.Content.Load<List<BaseTurretLoader>>(map.BaseLoadOut));
             Assert.Equal(new[] { "GameTurretPlayerShotgun", "GameTurretBaseDebrisBeam" }, loadOut.Select(t => t.Type));
@@ -57,6 +62,47 @@ namespace NorvoTra.Tests
             Assert.Equal(ScreenState.TransitionOff, game.Do(() => credits.ScreenState));
             game.Until(() => !game.Screens.GetScreens().Contains(credits));
             game.UntilTop<MainMenuScreen>();
+
+            // a confirmation built without a message draws as the others do
+            ConfirmationScreen confirmation = game.Do(() => new ConfirmationScreen());
+            game.Do(() => game.Screens.AddScreen(confirmation));
+            game.UntilTop<ConfirmationScreen>();
+            game.Do(() => confirmation.ExitScreen());
+            game.UntilTop<MainMenuScreen>();
+
+            // a click on a screen with no entries, such as the splash, selects nothing
+            SplashScreen splash = game.Do(() => new SplashScreen());
+            game.Do(() => game.Screens.AddScreen(splash));
+            game.UntilTop<SplashScreen>();
+            game.ClickAt(new Vector2(640, 360));
+            game.Do(() => splash.ExitScreen());
+            game.UntilTop<MainMenuScreen>();
+        }
+
+        [Fact]
+        public void LeavingAMenuForAnotherDoesNotPileScreensUp()
+        {
+            game.MainMenu();
+            game.Do(() => PlayerProfileManager.Instance.CurrentPlayerProfile.UnlockedLevel[20] = true);
+            game.MainMenu();
+            game.Frames(60);
+            int screens = game.Do(() => game.Screens.GetScreens().Length);
+            // each step brings up the next menu, and the one left goes
+            void Step<T>(Action leave) where T : GameScreen
+            {
+                leave();
+                game.UntilTop<T>();
+                game.Until(() => game.Screens.GetScreens().Length == screens, 100);
+            }
+
+            Step<LevelSelectMenuScreen>(() => game.Click("Play Game"));
+            Step<MainMenuScreen>(() => game.Click("Main Menu"));
+            Step<LevelSelectMenuScreen>(() => game.Click("Play Game"));
+            Step<BriefingMenuScreen>(() => game.Click("First Contact"));
+            Step<LevelSelectMenuScreen>(() => game.Click("Decline"));
+            Step<MainMenuScreen>(() => game.Press(Keys.Escape));
+            Step<SurvivalMenuScreen>(() => game.Click("Survival Mode"));
+            Step<MainMenuScreen>(() => game.Click("Decline"));
         }
 
         [Fact]
@@ -78,20 +124,74 @@ namespace NorvoTra.Tests
         public void TheBaseMissileTurretFiresMissilesThatDamageAnEnemy()
         {
             game.Play("First Contact");
-            // F5 clears the level's own enemies and E stops the base: one target for the missiles, out of the shotgun's reach
-            game.Press(Keys.F5);
-            game.Until(() => GameEnemyManager.Instance.AreAllEnemiesDead);
-            game.Press(Keys.E);
+            // one target for the missiles, out of the shotgun's reach
+            game.ClearEnemiesAndStopTheBase();
             Assert.Equal(BaseOrders.Stop, game.Do(() => GameBase.Instance.BaseOrders));
+            GameTurret turret = null;
             GameEnemyObject enemy = game.Do(() =>
             {
-                GameTurretManager.Instance.AddTurret(typeof(GameTurretBaseMissile), GameBase.Instance, new Vector2(0, 60));
+                turret = GameTurretManager.Instance.AddTurret(typeof(GameTurretBaseMissile), GameBase.Instance, new Vector2(0, 60));
                 return GameEnemyManager.Instance.AddEnemy(typeof(GameEnemySoldier), GameBase.Instance.GetPosition() + new Vector2(0, 700));
             });
             game.Until(() => enemy.IsDeployed);
+            // the only enemy is the nearest one
+            game.Do(() =>
+            {
+                float distance;
+                Assert.Same(enemy, GameEnemyManager.Instance.FindNearestEnemy(GameBase.Instance.GetPosition(), null, out distance));
+                Assert.Equal(Vector2.Distance(enemy.GetPosition(), GameBase.Instance.GetPosition()), distance, 2);
+            });
             int health = game.Do(() => enemy.Health);
             game.Until(() => GameProjectileManager.Instance.ProjectileList.Any(p => p is GameProjectileMissile), 400);
             game.Until(() => enemy.Health < health || !enemy.Active, 600);
+
+            // the turret, mounted straight below the base, sits 60 away from it while the base is held at rotation zero
+            game.Do(() =>
+            {
+                GameBase.Instance.Body.IsStatic = true;
+                GameBase.Instance.Body.Rotation = 0;
+            });
+            game.Frames(1);
+            Assert.InRange(game.Do(() => Vector2.Distance(turret.GetPosition(), GameBase.Instance.GetPosition())), 59, 61);
+        }
+
+        [Fact]
+        public void EnemiesWarpInAlikeAndFireAtTheBaseOnlyWithinRangeAndAMineFindsOneThatComesNear()
+        {
+            game.Play("First Contact");
+            game.ClearEnemiesAndStopTheBase();
+            Vector2 home = game.Do(() => GameBase.Instance.GetPosition());
+            // the side of the level away from the base
+            float side = home.X > 0 ? -950 : 950;
+            // a mine fired while no enemy is about, moving away from where one warps in a moment later
+            GameProjectileObject mine = game.Do(() => GameProjectileManager.Instance.AddProjectile(typeof(GameProjectileMine), new Vector2(side * 0.7f, -500), new Vector2(side * 0.6f, -500)));
+            game.Frames(5);
+            GameEnemyObject[] enemies = game.Do(() => new[]
+            {
+                GameEnemyManager.Instance.AddEnemy(typeof(GameEnemySoldier), new Vector2(side, -500)),
+                GameEnemyManager.Instance.AddEnemy(typeof(GameEnemySphere), new Vector2(side, 500)),
+                GameEnemyManager.Instance.AddEnemy(typeof(GameEnemyCoward), new Vector2(0, 900)),
+            });
+            // with a firing range (700) past the distance they hold from the base (600), the soldier
+            // and the sphere are farther from the base than their range
+            FieldInfo firingRange = typeof(GameEnemyObject).GetField("firingRange", BindingFlags.NonPublic | BindingFlags.Instance);
+            game.Do(() => { firingRange.SetValue(enemies[0], 700f); firingRange.SetValue(enemies[1], 700f); });
+            // the coward warps in no sooner than the others
+            game.Until(() => enemies[2].IsDeployed);
+            Assert.True(game.Do(() => enemies[0].IsDeployed && enemies[1].IsDeployed));
+            game.Do(() => enemies[2].Destroy());
+            game.Until(() => !mine.Active || Vector2.Distance(mine.GetPosition(), enemies[0].GetPosition()) < 150, 300);
+
+            // out of range, the soldier and the sphere hold their missiles (shots fired before F5 are cleared first)
+            game.Do(() => GameProjectileManager.Instance.ClearProjectiles());
+            for (int frame = 0; frame < 300; frame++)
+            {
+                game.Frames(1);
+                Assert.DoesNotContain(game.Do(() => GameProjectileManager.Instance.ProjectileList.ToList()), p => p is GameProjectileEnemyMissile || p is GameProjectileEnemyBurstMissile);
+            }
+            // within range, the soldier fires
+            game.Do(() => enemies[0].SetPosition(GameBase.Instance.GetPosition() + new Vector2(0, -650)));
+            game.Until(() => GameProjectileManager.Instance.ProjectileList.Any(p => p is GameProjectileEnemyMissile), 400);
         }
 
         [Fact]
@@ -103,9 +203,23 @@ namespace NorvoTra.Tests
         }
 
         [Fact]
-        public void AGumDropHitByTheShipsShotFollowsTheShipOnItsSpring()
+        public void AGumDropHitByTheShipsShotFollowsTheShipOnItsSpringAndGumDropsSmashedTogetherTakeDamage()
         {
             game.Play("First Contact");
+            // two gum drops driven into each other at speed take damage
+            GameGumDrop[] smashed = game.Do(() => new[]
+            {
+                GameGumDropManager.Instance.AddGumDrop(new Vector2(700, -700), GameGumDropManager.Instance.GumDropTypes[1]),
+                GameGumDropManager.Instance.AddGumDrop(new Vector2(900, -700), GameGumDropManager.Instance.GumDropTypes[1]),
+            });
+            int whole = game.Do(() => smashed[0].Health);
+            game.Do(() =>
+            {
+                smashed[0].SetLinearVelocity(new Vector2(2000, 0));
+                smashed[1].SetLinearVelocity(new Vector2(-2000, 0));
+            });
+            game.Until(() => smashed[0].Health < whole || !smashed[0].Active, 100);
+
             GameGumDrop drop = game.Do(() =>
             {
                 // away from the base, whose parts stop the shot
@@ -161,6 +275,8 @@ namespace NorvoTra.Tests
             game.MainMenu();
             game.Do(() => PlayerProfileManager.Instance.CurrentPlayerProfile.UnlockedLevel[3] = true);
             Assert.IsType<GameplayScreenLevel>(game.Accept("Open Space"));
+            // its black hole stands where the celestial manager placed it, not at the base's start
+            Assert.NotEqual(Vector2.Zero, game.Do(() => GameCelestialBodyManager.Instance.CelestialBodies.OfType<GameCelestialBodySuperGravity>().Single().GetPosition()));
         }
 
         [Fact]
