@@ -176,8 +176,8 @@ namespace GameStateManagement
                 SpriteBatch spriteBatch = ScreenManager.SpriteBatch;
 
                 // Center the image on the screen.
-                Vector2 position = new Vector2((int)(ResolutionManager.Instance.ScreenWidth / 2),
-                                                   (int)(ResolutionManager.Instance.ScreenHeight / 2));
+                Vector2 position = new Vector2(ResolutionManager.Instance.ScreenWidth / 2,
+                                                   ResolutionManager.Instance.ScreenHeight / 2);
 
                 spriteBatch.Begin();
                 // The origin at half the texture size centres the picture on the screen centre;

@@ -296,7 +296,7 @@ namespace GameStateManagement
             double time = gameTime.TotalGameTime.TotalSeconds;
 
             // Modify the alpha to fade text out during transitions.
-            color = new Color(color.R, color.G, color.B, (byte)screen.TransitionAlpha);
+            color = new Color(color.R, color.G, color.B, screen.TransitionAlpha);
 
             ScreenManager screenManager = screen.ScreenManager;
             SpriteBatch spriteBatch = screenManager.SpriteBatch;

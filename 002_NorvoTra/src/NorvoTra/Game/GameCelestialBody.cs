@@ -108,7 +108,7 @@ namespace NorvoTra.Game
             box = content.Load<Texture2D>(texturePath);
             this.position = position;
             Random rand = RandomManager.Instance.Random;
-            color = new Color((byte)rand.Next(50, 256), (byte)rand.Next(50, 256), (byte)rand.Next(50, 256));
+            color = new Color(rand.Next(50, 256), rand.Next(50, 256), rand.Next(50, 256));
             baseRotation = (float)rand.NextDouble();
             
         }

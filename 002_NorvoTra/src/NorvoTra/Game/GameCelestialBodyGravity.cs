@@ -56,7 +56,7 @@ namespace NorvoTra.Game
             box = content.Load<Texture2D>("level/gravitySpiral");
             celestialBackground = content.Load<Texture2D>(texturePath);
 
-            float radius = (float)Math.Max(box.Width,box.Height);
+            float radius = Math.Max(box.Width,box.Height);
             radius /= 3;
 
             body = BodyFactory.Instance.CreateBody(physicsSimulator, 1f, 1f);
@@ -84,7 +84,7 @@ namespace NorvoTra.Game
         public override void Draw(SpriteBatch spriteBatch)
         {
             spriteBatch.Draw(celestialBackground, body.Position, null,
-                new Color((byte)255,(byte)255,(byte)255,(byte)100), body.Rotation, new Vector2(celestialBackground.Width / 2, celestialBackground.Height / 2),
+                new Color(255,255,255,100), body.Rotation, new Vector2(celestialBackground.Width / 2, celestialBackground.Height / 2),
                 scale, SpriteEffects.None, 0f);
 
             spriteBatch.Draw(box, body.Position, null,

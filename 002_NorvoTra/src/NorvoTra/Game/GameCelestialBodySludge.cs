@@ -52,7 +52,7 @@ namespace NorvoTra.Game
             box = content.Load<Texture2D>(texturePath);
             
             //create physics
-            float radius = (float)Math.Max(stormCloud.Width, stormCloud.Height);
+            float radius = Math.Max(stormCloud.Width, stormCloud.Height);
             radius /= 4;
             body = BodyFactory.Instance.CreateBody(physicsSimulator, 1.0f, 1.0f);
             geom = GeomFactory.Instance.CreateCircleGeom(physicsSimulator, body, radius, 10);

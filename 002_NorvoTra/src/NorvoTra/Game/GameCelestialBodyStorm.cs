@@ -55,7 +55,7 @@ namespace NorvoTra.Game
             //textures set
             stormCloud = content.Load<Texture2D>("level/stormCloud");
 
-            float radius = (float)Math.Max(stormCloud.Width, stormCloud.Height);
+            float radius = Math.Max(stormCloud.Width, stormCloud.Height);
             radius /= 2;
 
             body = BodyFactory.Instance.CreateBody(physicsSimulator, 1f, 1f);

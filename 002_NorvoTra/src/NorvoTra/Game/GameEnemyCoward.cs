@@ -53,7 +53,7 @@ namespace NorvoTra.Game
                 if (distanceFromPlayer > minimumDistanceFromPlayer)
                 {
                     rotationRadians = (float)GetRadianBetween2Vectors(body.Position, GamePlayer.Instance.Position);
-                    ApplyForce(GetVectorFromRadian((float)rotationRadians) * movementSpeed);
+                    ApplyForce(GetVectorFromRadian(rotationRadians) * movementSpeed);
                 }
 
 
@@ -75,7 +75,7 @@ namespace NorvoTra.Game
                 //run away!
                 rotationRadians = (float)GetRadianBetween2Vectors(body.Position, GamePlayer.Instance.Position);
                 rotationRadians += MathHelper.ToRadians(120f);
-                ApplyForce(GetVectorFromRadian((float)rotationRadians) * movementSpeed);
+                ApplyForce(GetVectorFromRadian(rotationRadians) * movementSpeed);
             }
             
             base.Update(gameTime);

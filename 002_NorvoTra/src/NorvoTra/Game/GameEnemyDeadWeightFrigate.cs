@@ -72,11 +72,11 @@ namespace NorvoTra.Game
             distanceToBase = Vector2.Distance(body.Position, GameBase.Instance.GetPosition());
             if (distanceToBase < distanceFromBase)
             {
-                ApplyForce(GetVectorFromRadian(body.Rotation) * -((float)movementSpeed));
+                ApplyForce(GetVectorFromRadian(body.Rotation) * -movementSpeed);
             }
             else
             {
-                ApplyForce(GetVectorFromRadian(body.Rotation) * ((float)movementSpeed));
+                ApplyForce(GetVectorFromRadian(body.Rotation) * movementSpeed);
             }
 
             base.Update(gameTime);

@@ -144,7 +144,7 @@ namespace NorvoTra.Game
             active = true;
             isDeployed = false;
             isDeploying = false;
-            int normalPoints = (int)(objectValue * 10);
+            int normalPoints = objectValue * 10;
             var sb = new global::System.Text.StringBuilder();
             sb.Append("Destroyed ");
             sb.Append(shipName);
@@ -313,7 +313,7 @@ namespace NorvoTra.Game
 
         public override void Destroy()
         {
-            int normalPoints = (int)(objectValue * 10);
+            int normalPoints = objectValue * 10;
             GameScoreManager.Instance.Score += normalPoints;
             GameScoreManager.Instance.EnemyKilled();
             GameHUDManager.Instance.AddTextPopUp(body.Position, destroyedNormal, Color.Gold, 2000, 1.5f);

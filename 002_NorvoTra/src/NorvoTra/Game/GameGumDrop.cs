@@ -350,7 +350,7 @@ namespace NorvoTra.Game
                     //calculate the actual points added
                     if (isLinked == true)
                     {
-                        pointsAdded = (int)((float)pointsAdded * 1.20f);
+                        pointsAdded = (int)(pointsAdded * 1.20f);
                         GameHUDManager.Instance.AddTextPopUp(body.Position, pointsAdded.ToString() + "(20% bonus)", Color.SkyBlue, 2000, 1.5f);
                     }
                     else

@@ -135,7 +135,7 @@ namespace NorvoTra.Game
                 scoreText = localizationManager.Text["hudScore"] + GameScoreManager.Instance.Score;
                 previousScore = GameScoreManager.Instance.Score;
             }
-            FontManager.Instance.DisplayGameText(scoreText, belowUpperMiddle, 1, Justification.Center, new Color((byte)255, (byte)255, (byte)255, (byte)255));
+            FontManager.Instance.DisplayGameText(scoreText, belowUpperMiddle, 1, Justification.Center, Color.White);
 
             if (!GameLevelManager.Instance.PlayerWon)
             {
@@ -144,7 +144,7 @@ namespace NorvoTra.Game
                     previousObjective = GameEnemyManager.Instance.TotalEnemyLeftInThisLevel;
                     objectiveToPrint = "Destroy " + GameEnemyManager.Instance.TotalEnemyLeftInThisLevel.ToString() + " Enemies";
                 }
-                FontManager.Instance.DisplayGameText(objectiveToPrint, upperMiddle, 1, Justification.Center, new Color((byte)255, (byte)255, (byte)255, (byte)255));
+                FontManager.Instance.DisplayGameText(objectiveToPrint, upperMiddle, 1, Justification.Center, Color.White);
 
                 if (GameBase.Instance.IsPlayerBeingHealed())
                 {

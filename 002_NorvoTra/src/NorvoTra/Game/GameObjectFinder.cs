@@ -49,8 +49,8 @@ namespace NorvoTra.Game
                 return;
             }
 
-            rotation = (float)Math.Atan2((double)(target.GetPosition().Y - position.Y), (double)(target.GetPosition().X - position.X));
-            Vector2 direction = new Vector2((float)Math.Cos((double)this.rotation), (float)Math.Sin((double)this.rotation));
+            rotation = (float)Math.Atan2(target.GetPosition().Y - position.Y, target.GetPosition().X - position.X);
+            Vector2 direction = new Vector2((float)Math.Cos(this.rotation), (float)Math.Sin(this.rotation));
 
             position += (direction * 70);
 

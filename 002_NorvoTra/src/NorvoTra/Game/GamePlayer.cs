@@ -298,7 +298,7 @@ namespace NorvoTra.Game
 
                 playerTarget = screenCenter - GameInputManager.Instance.ContollerCursorPosition;
 
-                float angleOfJoyStick = (float)GetRadianBetween2Vectors(GameInputManager.Instance.ContollerCursorPosition, screenCenter); ;
+                float angleOfJoyStick = (float)GetRadianBetween2Vectors(GameInputManager.Instance.ContollerCursorPosition, screenCenter);
                 playerTarget = body.Position + GetVectorFromRadian(angleOfJoyStick) * -100;
 
 
@@ -397,9 +397,9 @@ namespace NorvoTra.Game
 
             private void MouseKeyboardControl(GameTime gametime)
             {
-                Vector2 direction = new Vector2((float)input.Input.CurrentMouseState.X, (float)input.Input.CurrentMouseState.Y);
+                Vector2 direction = new Vector2(input.Input.CurrentMouseState.X, input.Input.CurrentMouseState.Y);
 
-                float angleOfJoyStick = (float)GetRadianBetween2Vectors(direction, screenCenter); ;
+                float angleOfJoyStick = (float)GetRadianBetween2Vectors(direction, screenCenter);
                 playerTarget = body.Position + GetVectorFromRadian(angleOfJoyStick) * -100;
 
                 //Turn

@@ -53,13 +53,13 @@ namespace NorvoTra.Game
             randomGenerator = RandomManager.Instance.Random;
 
             float angle = (float)GetRadianBetween2Vectors(body.Position, target);
-            body.Rotation = (float) angle;
+            body.Rotation = angle;
 
             // put the projectile at the right local location
-            body.Position += GetVectorFromRadian((float)angle);
+            body.Position += GetVectorFromRadian(angle);
 
             // find the projectile firing vector, and fudge it a wee bit, the fire!
-            Vector2 radianFire = GetVectorFromRadian((float) angle);
+            Vector2 radianFire = GetVectorFromRadian(angle);
             radianFire = RotateVectorByRadian(radianFire, MathHelper.ToRadians(randomGenerator.Next(-firingRadianFudge, firingRadianFudge)));
             radianFire *= randomGenerator.Next(minVelocity, maxVelocity);
             body.LinearVelocity = radianFire;
@@ -94,7 +94,7 @@ namespace NorvoTra.Game
                 particleEmitter.IsSpewing = true;
                 float angle = (float)GetRadianBetween2Vectors(body.Position, enemyTarget.GetPosition());
                 // find the projectile firing vector, and fudge it a wee bit, the fire!
-                Vector2 radianFire = GetVectorFromRadian((float)angle);
+                Vector2 radianFire = GetVectorFromRadian(angle);
                 radianFire = RotateVectorByRadian(radianFire, MathHelper.ToRadians(randomGenerator.Next(-firingRadianFudge, firingRadianFudge)));
                 radianFire *= randomGenerator.Next(minVelocity, maxVelocity);
                 body.LinearVelocity = radianFire;

@@ -19,7 +19,7 @@ namespace NorvoTra.Game
             Vector2 target;
             for (int i = 0; i < 5; i++)
             {
-                target = body.Position + GetVectorFromRadian(MathHelper.ToRadians((float)i * 72)) * 100;
+                target = body.Position + GetVectorFromRadian(MathHelper.ToRadians(i * 72)) * 100;
                 GameProjectileManager.Instance.AddProjectile(typeof(GameProjectileTrailBullet), body.Position, target);
             }
 

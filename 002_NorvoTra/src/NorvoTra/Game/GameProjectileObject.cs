@@ -47,7 +47,7 @@ namespace NorvoTra.Game
 
         public void SetProjectileMultiplier(float multiplier)
         {
-            damage = (int)((float)damage * multiplier);
+            damage = (int)(damage * multiplier);
         }
 
         public override void Initialize(PhysicsSimulator physicsSimulator, ContentManager content)

@@ -52,7 +52,7 @@ namespace NorvoTra.Game
             for (int i = 0; i < numberOfStars; i++)
             {
                 Stars star = new Stars();
-                star.Color = new Color((byte)rand.Next(0, 256), (byte)rand.Next(0, 256), (byte)rand.Next(0, 256), (byte)rand.Next(150, 256));
+                star.Color = new Color(rand.Next(0, 256), rand.Next(0, 256), rand.Next(0, 256), rand.Next(150, 256));
                 star.Position = new Vector2(rand.Next((int)-area.X / 2, (int)area.X / 2), rand.Next((int)-area.Y / 2, (int)area.Y/2));
                 star.Rotation = (float)rand.NextDouble();
                 star.Scale = (float)rand.NextDouble();

@@ -19,7 +19,7 @@ namespace NorvoTra.Game
         bool drawTracker = false;
         TimePair activeTime = new TimePair(2000);
         TimePair trackingTime = new TimePair(1000);
-        LineBrush connectionLineBrush = new LineBrush(1, new Color((byte)255, (byte)0, (byte)0, (byte)100));
+        LineBrush connectionLineBrush = new LineBrush(1, new Color(255, 0, 0, 100));
         Vector2 target;
         bool targetActive = false;
 

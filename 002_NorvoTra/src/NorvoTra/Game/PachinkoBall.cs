@@ -105,7 +105,7 @@ namespace NorvoTra.Game
 
             geom.OnCollision += new FarseerGames.FarseerPhysics.Collisions.CollisionEventHandler(Collide);
 
-            randomColor = new Color((byte)RandomManager.Instance.Random.Next(0, 256), (byte)RandomManager.Instance.Random.Next(0, 256), (byte)RandomManager.Instance.Random.Next(0, 256));
+            randomColor = new Color(RandomManager.Instance.Random.Next(0, 256), RandomManager.Instance.Random.Next(0, 256), RandomManager.Instance.Random.Next(0, 256));
 
         }
 

@@ -83,7 +83,7 @@ namespace NorvoTra.System
                 part.Update(gameTime);
             }
             gameDebrisManager.Update(gameTime);
-            physicsSimulator.Update((float)(gameTime.ElapsedGameTime.Milliseconds * 0.001f));
+            physicsSimulator.Update(gameTime.ElapsedGameTime.Milliseconds * 0.001f);
             particleManager.Update(gameTime);
         }
 
