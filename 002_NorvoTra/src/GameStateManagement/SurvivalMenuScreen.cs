@@ -219,7 +219,7 @@ namespace GameStateManagement
 
         private void changeDifficulty(object sender, EventArgs e)
         {
-            difficulty = (Difficulty)(((int)difficulty + 1) % 4);
+            difficulty = (Difficulty)(((int)difficulty + 1) % (int)Difficulty.Count);
             difficultyMenuEntry.Text = difficulty.ToString();
 
             PlayerProfileManager.Instance.CurrentPlayerProfile.Difficulty = difficulty;

@@ -137,7 +137,7 @@ using NorvoTra.System;
 			}
 
 			void changeDifficulty(object sender, EventArgs e) {
-				difficulty = (Difficulty)(((int)difficulty + 1) % 4);
+				difficulty = (Difficulty)(((int)difficulty + 1) % (int)Difficulty.Count);
 				difficultyMenuEntry.Text = difficulty.ToString();
 				PlayerProfileManager.Instance.CurrentPlayerProfile.Difficulty = difficulty;
 			}

@@ -307,7 +307,7 @@ namespace NorvoTra.Game
         {
             targetObject = null;
 
-            baseOrders = (BaseOrders)(((int)baseOrders + 1) % 4);
+            baseOrders = (BaseOrders)(((int)baseOrders + 1) % (int)BaseOrders.TotalNumber);
         }
 
         public void CreateBodyandGeomWith2DTextureGeom(PhysicsSimulator physicsSimulator)

@@ -194,7 +194,7 @@ namespace NorvoTra.Game
         {
             Texture2D texture = content.Load<Texture2D>(environment);
             mainBGSheet = new SpriteSheet(texture);
-            mainBGSheet.AddSourceSprite(14, new Rectangle(0, 0, 1024, 1024));
+            mainBGSheet.AddSourceSprite((int)TileName.Clouds, new Rectangle(0, 0, 1024, 1024));
 
             mainLayer = new TileGrid(1024, 1024, 15, 15, Vector2.Zero, mainBGSheet, graphics);
 
@@ -202,13 +202,13 @@ namespace NorvoTra.Game
             {
                 for (int j = 0; j < 15; j++)
                 {
-                    mainLayer.SetTile(i, j, 14);
+                    mainLayer.SetTile(i, j, (int)TileName.Clouds);
                 }
             }
 
             texture = content.Load<Texture2D>(environmentFront);
             upperBGSheet = new SpriteSheet(texture);
-            upperBGSheet.AddSourceSprite(14, new Rectangle(0, 0, 1024, 1024));
+            upperBGSheet.AddSourceSprite((int)TileName.Clouds, new Rectangle(0, 0, 1024, 1024));
 
             upperLayer = new TileGrid(1024, 1024, 15, 15, Vector2.Zero, upperBGSheet, graphics);
 
@@ -216,7 +216,7 @@ namespace NorvoTra.Game
             {
                 for (int j = 0; j < 15; j++)
                 {
-                    upperLayer.SetTile(i, j, 14);
+                    upperLayer.SetTile(i, j, (int)TileName.Clouds);
                 }
             }
         }
