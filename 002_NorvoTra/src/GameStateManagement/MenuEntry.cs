@@ -293,8 +293,6 @@ namespace GameStateManagement
             // Draw the selected entry in the selected color, otherwise in the regular color.
             Color color = isSelected ? selectedColor : regularColor;
 
-            double time = gameTime.TotalGameTime.TotalSeconds;
-
             // Modify the alpha to fade text out during transitions.
             color = new Color(color.R, color.G, color.B, screen.TransitionAlpha);
 

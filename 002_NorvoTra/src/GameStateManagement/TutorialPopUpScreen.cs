@@ -109,11 +109,6 @@ namespace GameStateManagement
             // darken the background
             ScreenManager.FadeBackBufferToBlack(TransitionAlpha * 2 / 3);
 
-            Viewport viewport = ScreenManager.GraphicsDevice.Viewport;
-            Vector2 viewportSize = new Vector2(viewport.Width, viewport.Height);
-            Vector2 titleSize = Vector2.Zero;
-            Vector2 position = (viewportSize - titleSize) / 2;
-
             Vector2 instructionsPosition = new Vector2(ResolutionManager.Instance.ScreenWidth / 2, ResolutionManager.Instance.ScreenHeight / 2);
             Vector2 pos2 = instructionsPosition;
             Color color = new Color(255, 255, 255, (int)TransitionAlpha);

@@ -215,7 +215,7 @@ namespace NorvoTra.Game
                 if (secondaryWeaponShotFrequency.IsTriggered(true))
                 {
                     Vector2 targetPos = body.Position + GetVectorFromRadian(body.Rotation) * 100;
-                    object proj = GameProjectileManager.Instance.AddProjectile(typeof(GameProjectileGumDropBullet), body.Position, targetPos);
+                    GameProjectileManager.Instance.AddProjectile(typeof(GameProjectileGumDropBullet), body.Position, targetPos);
 
                     AudioManager.Instance.Play("Sound/GD_Energy_Whip");
                 }
